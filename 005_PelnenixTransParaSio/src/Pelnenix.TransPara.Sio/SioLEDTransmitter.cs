@@ -1,0 +1,6 @@
+namespace Pelnenix.TransPara.Sio {
+    public class SioLEDTransmitter : SioBasis {
+                 
+    }
+
+}
