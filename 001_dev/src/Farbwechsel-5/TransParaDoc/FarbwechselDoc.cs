@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using Pelnenix.TransPara.Sio;
-using Pelnenix.TransPara.Sio.SioFarbwechsel;
+using static Pelnenix.TransPara.Sio.SioFarbwechsel;
 
 namespace Pelnenix.TransPara.TransParaDoc {
 	public class FarbwechselDoc : Pelnenix.TransPara.TransParaDoc.TransParaDocBasis {
@@ -1132,6 +1132,10 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		#endregion
 
 		#region Enums
+		public enum FarbwechselFunktion {
+			Linear					= 0
+		};
+
 		public enum ANZEIGE_MODE_LIST {
 			MesswertAnzeige			= 0,
 			ProzentAnzeige			= 1,
@@ -1219,9 +1223,9 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		
 		public void UpdateData( SIO_RANGE_LIST range ) {
 			switch( range ) {
-				case SIO_RANGE_LIST.WERK_INIT	:	UpdateWerksparameter();		break;
-				case SIO_RANGE_LIST.DAT_INIT	:	UpdateAnwenderparameter();	break;
-				case SIO_RANGE_LIST.ZAE_INIT	:	UpdateBetriebszaehler();	break;
+				case SIO_RANGE_LIST.WERKSPARAMETER	:	UpdateWerksparameter();		break;
+				case SIO_RANGE_LIST.ANWENDERPARAMETER	:	UpdateAnwenderparameter();	break;
+				case SIO_RANGE_LIST.BETRIEBSZAEHLER	:	UpdateBetriebszaehler();	break;
 			}
 		}
 
@@ -1389,9 +1393,9 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		{
 			switch( range )
 			{
-				case SIO_RANGE_LIST.WERK_INIT	:	GetFormularWerksparameter();	break;
-				case SIO_RANGE_LIST.DAT_INIT	:	GetFormularAnwenderparameter();	break;
-				case SIO_RANGE_LIST.ZAE_INIT	:	GetFormularBetriebszaehler();	break;
+				case SIO_RANGE_LIST.WERKSPARAMETER	:	GetFormularWerksparameter();	break;
+				case SIO_RANGE_LIST.ANWENDERPARAMETER	:	GetFormularAnwenderparameter();	break;
+				case SIO_RANGE_LIST.BETRIEBSZAEHLER	:	GetFormularBetriebszaehler();	break;
 			}
 		}
 
@@ -2353,7 +2357,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		public double GetSchaltpunktEingabeMin( int kanal ) {
 			int norm;
 			double min = Norm2Anzeige( kanal, 0, out norm );
-			double max = Norm2Anzeige( kanal,  NORM_MAX, out norm );
+			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out norm );
 			min = min - ((max - min) / 2);
 			if( kanal == 0 && GetFunktion( kanal ) != 0 ) {
 				norm = FreierMessbereichNachkomma;
@@ -2365,7 +2369,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		public double GetSchaltpunktEingabeMax( int kanal ) {
 			int norm;
 			double min = Norm2Anzeige( kanal, 0, out norm );
-			double max = Norm2Anzeige( kanal, NORM_MAX, out norm );
+			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out norm );
 			max = max + ((max - min) / 2);
 			if( kanal == 0 && GetFunktion( kanal ) != 0 ) {
 				norm = FreierMessbereichNachkomma;
@@ -2377,7 +2381,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		public double GetOffsetkorrekturEingabe( int kanal ) {
 			int norm;
 			double min = Norm2Anzeige( kanal, 0, out norm );
-			double max = Norm2Anzeige( kanal,  NORM_MAX, out norm );
+			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out norm );
 			double erg =  Math.Abs((max - min) / 3) ;
 			if( kanal == 0 && GetFunktion( kanal ) != 0 ) {
 				norm = FreierMessbereichNachkomma;
@@ -2389,7 +2393,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		public double GetNullpunktEingabe( int kanal ) {
 			int norm;
 			double min = Norm2Anzeige( kanal, 0, out norm );
-			double max = Norm2Anzeige( kanal,  NORM_MAX, out norm );
+			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out norm );
 			double erg =  Math.Abs((max - min) / 3) ;
 			if( kanal == 0 && GetFunktion( kanal ) != 0 ) {
 				norm = FreierMessbereichNachkomma;

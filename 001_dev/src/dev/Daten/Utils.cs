@@ -1,6 +1,6 @@
 using System;
 
-namespace Pelnenix.TransPara.TransParaDoc
+namespace Pelnenix.TransPara.Sio
 {
     public class Utils
     {

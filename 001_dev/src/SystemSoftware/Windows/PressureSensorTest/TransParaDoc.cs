@@ -1,4 +1,4 @@
-using Sio;
+using Pelnenix.TransPara.Sio;
 
 namespace Pelnenix.TransPara.TransParaDoc
 {
@@ -12,6 +12,8 @@ namespace Pelnenix.TransPara.TransParaDoc
 
         public const double NORM_MIN = 0.0;
         public const double NORM_MAX = +10000.0;
+
+        public const byte ETX = (byte)SioBasis.STEUERZEICHEN_LISTE.ETX;
 
         public virtual void SioString2DeviceInfo(byte[] rx_bytes)
         {
