@@ -201,11 +201,11 @@ namespace Pelnenix.Updater
             textBoxMessage.Update();
             if (WaitForCloseApplication(MyProgrammOptions.UpdateApplication) == true)
             {
-                textBoxMessage.Text = Localisation.GetString("UpdateStart");
+                textBoxMessage.Text = Localisation.GetString("UpdateMessageStart");
                 textBoxMessage.Update();
                 StartUpdate(dest_filename);
             }
-            textBoxMessage.Text = Localisation.GetString("UpdateStart");
+            textBoxMessage.Text = Localisation.GetString("UpdateMessageStart");
             textBoxMessage.Update();
             CheckVersion();
         }
