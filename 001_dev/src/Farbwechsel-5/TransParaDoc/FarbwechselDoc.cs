@@ -1245,7 +1245,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			start *= 2;
 			for( int i = 0; i < length; i++) {
 				int pos = start * 2 + i * 4;
-				if( i * 2 < str.Length ) { Utils.Bin2Ascii8Bit( Convert.ToByte( str[i * 2] ), ref sio_bytes, pos + 2 );  } else { sio_bytes[pos + 2] = 0; sio_bytes[pos + 3] = 0; }
+				if( i * 2 < str.Length ) { Utils.Bin2Ascii8Bit( Convert.ToByte( str[i * 2] ), ref sio_bytes, pos + 2 );  } else { sio_bytes[pos + 2] = (byte)'0'; sio_bytes[pos + 3] = (byte)'0'; }
 				if( i * 2 + 1< str.Length ) { Utils.Bin2Ascii8Bit( Convert.ToByte( str[i * 2 + 1] ), ref sio_bytes, pos ); } else { sio_bytes[pos + 1] = (byte)'2'; sio_bytes[pos] = (byte)'0';}
 			}
 		}
@@ -1386,7 +1386,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		private void UpdateBetriebszaehler() {
 			Betriebsstunden = SioBytes2ULong( Rohdaten_Betriebszaehler, 0 );
 			SetRelaisCounter( 0, SioBytes2ULong( Rohdaten_Betriebszaehler, 2 ) );
-			SetRelaisCounter( 1, SioBytes2ULong( Rohdaten_Betriebszaehler, 3 ) );
+			SetRelaisCounter( 1, SioBytes2ULong( Rohdaten_Betriebszaehler, 4 ) );
 		}
 		
 		public void GetFormularData(SIO_RANGE_LIST range)
@@ -1498,7 +1498,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		public void GetFormularBetriebszaehler() {
 			uLong2Siobytes( Betriebsstunden, ref Local_Rohdaten_Betriebszaehler, 0 );
 			uLong2Siobytes( GetRelaisCounter(0), ref Local_Rohdaten_Betriebszaehler, 2);
-			uLong2Siobytes( GetRelaisCounter(1), ref Local_Rohdaten_Betriebszaehler, 6 );
+			uLong2Siobytes( GetRelaisCounter(1), ref Local_Rohdaten_Betriebszaehler, 4 );
 		}
 
 		public void	RohdatenWerksabgleich2SioString( ref byte[] tx_bytes ) {
