@@ -36,7 +36,7 @@ namespace Pelnenix.TransPara.Tests
         }
 
         [Fact]
-        public void CheckApplicationReadsAnHttpUrl()
+        public async Task CheckApplicationReadsAnHttpUrl()
         {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
@@ -57,7 +57,7 @@ namespace Pelnenix.TransPara.Tests
                 CheckUpdate.UpdateInfoTyp info;
                 Assert.True(CheckUpdate.CheckApplication("http://127.0.0.1:" + port + "/update.txt", new Version("2.0.9.9"), out info));
                 Assert.Equal(new Version(2, 1, 0, 0), info.UpdateVersion);
-                serve.Wait();
+                await serve;
             }
             Assert.False(CheckUpdate.CheckApplication("http://127.0.0.1:" + port + "/update.txt", new Version("1.0.0.0")));
         }
