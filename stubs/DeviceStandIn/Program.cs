@@ -40,7 +40,7 @@ namespace Pelnenix.TransPara.DeviceStandIn
             {
                 byte[] frame = ReadFrame(port);
                 port.Write(frame, 0, frame.Length);
-                byte[] answer = Answer(frame[3], frame, frame.Length - 6);
+                byte[] answer = Answer(frame);
                 if (answer != null)
                 {
                     byte[] tx = BuildFrame(frame[3], answer);
@@ -63,8 +63,9 @@ namespace Pelnenix.TransPara.DeviceStandIn
             return frame;
         }
 
-        static byte[] Answer(byte cmd, byte[] frame, int dataCount)
+        static byte[] Answer(byte[] frame)
         {
+            byte cmd = frame[3];
             switch (cmd)
             {
                 case 0x30:
@@ -78,7 +79,7 @@ namespace Pelnenix.TransPara.DeviceStandIn
                 case 0x52:
                 case 0x53:
                     byte[] block = Bloecke[cmd - 0x51];
-                    Array.Copy(frame, 4 + 2, block, 0, Math.Min(block.Length, dataCount - 2));
+                    Array.Copy(frame, 4 + 2, block, 0, Math.Min(block.Length, frame.Length - 6 - 2));
                     return new byte[0];
             }
             return null;
