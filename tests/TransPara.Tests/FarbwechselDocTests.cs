@@ -142,6 +142,10 @@ namespace Pelnenix.TransPara.Tests
             Assert.Equal("1.000", doc.Norm2Anzeige(0, 10000));
             doc.SetUserEinheit(0, "kPa ");
             Assert.Equal(Doc.EINHEITEN_LIST.kPa, doc.GetUserEinheit(0));
+            doc.SetUserEinheit(0, Doc.EINHEITEN_LIST.l);
+            Assert.Equal("l", doc.GetEinheitString(0).Trim());
+            doc.SetUserEinheit(0, "V   ");
+            Assert.Equal(Doc.EINHEITEN_LIST.V, doc.GetUserEinheit(0));
 
             doc.SetGrundEinheit(1, Doc.EINHEITEN_LIST.GRAD_C);
             doc.SetUserEinheit(1, Doc.EINHEITEN_LIST.GRAD_F);
@@ -212,6 +216,11 @@ namespace Pelnenix.TransPara.Tests
             doc.GetTabEntry(3, out ist, out soll);
             Assert.Equal(7500, ist);
             Assert.Equal(7500, soll);
+
+            doc.TabCount = 1;
+            doc.SetFunktion(0, 2);
+            doc.GetTabEntry(0, out ist, out soll);
+            Assert.Equal(0, soll);
 
             doc.SetFunktion(0, 0);
             Assert.Equal(0, doc.TabCount);

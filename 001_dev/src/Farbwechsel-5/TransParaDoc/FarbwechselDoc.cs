@@ -1088,9 +1088,9 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			new EinheitenDefinition( "InWc", 401.46307598,EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_DRUCK),
 			new EinheitenDefinition( "mmWs", 10197.16213,EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_DRUCK),
 			new EinheitenDefinition( "mmHg", 750.0616827,EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_DRUCK),
+			new EinheitenDefinition( "l   ", 1,  EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_SONDER),
 			new EinheitenDefinition( "V   ", 1,  EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_SONDER),
 			new EinheitenDefinition( "mA  ", 1,  EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_SONDER),
-			new EinheitenDefinition( "l   ", 1,  EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_SONDER),
 			new EinheitenDefinition( "%   ", 1,  EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_PROZENT),
 			new EinheitenDefinition( "°C  ", 1,  EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_TEMPERATUR),
 			new EinheitenDefinition( "°F  ", 1,  EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_TEMPERATUR),
@@ -2089,7 +2089,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 				for( int i = 0; i < TabCount; i++ ) {
 					normwert = 10000 * i;
 					normwert += (TabCount - 1) / 2 ; // Rundung der Division
-					normwert = normwert / (TabCount - 1);
+					normwert = normwert / Math.Max( TabCount - 1, 1 );
 					SetTabEntry( i, normwert, normwert );
 				}
 			}
