@@ -3,6 +3,7 @@ using Xunit;
 
 namespace Pelnenix.TransPara.Tests
 {
+    [Collection("Fenster")]     // Mono's WinForms makes windows on one thread at a time
     public class DialogTests
     {
         // Shows the dialog as the main window does and presses one of its buttons.

@@ -138,9 +138,11 @@ namespace Pelnenix.Updater
 
         //  Download Completed.
         private bool DownloadCompleteFlag = false;
+        private bool DownloadErrorFlag = false;
         private void DownloadCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
             MyProgress.Close();
+            DownloadErrorFlag = (e.Error != null);
             DownloadCompleteFlag = true;
         }
 
@@ -156,6 +158,7 @@ namespace Pelnenix.Updater
                 else
                 {
                     DownloadCompleteFlag = false;
+                    MyProgress = new FormProgress();
                     MyProgress.MinValue = 0;
                     MyProgress.MaxValue = 100;
                     MyProgress.Value = 0;
@@ -174,10 +177,12 @@ namespace Pelnenix.Updater
                         Application.DoEvents();
                         if (MyProgress.Cancel == true)
                         {
+                            MyWebClient.CancelAsync();
                             DownloadCompleteFlag = true;
                             result = false;
                         }
                     }
+                    result = result && (DownloadErrorFlag == false);
                 }
             }
             catch (Exception e)
@@ -195,7 +200,11 @@ namespace Pelnenix.Updater
             string dest_updatepath = GetDownloadPath();
             string dest_filename = dest_updatepath + "\\" + GetUpdateInstaller();
 
-            CopyUpdateFile(src_path + "\\" + src_filename, dest_filename);
+            if (CopyUpdateFile(src_path + "\\" + src_filename, dest_filename) == false)
+            {
+                textBoxMessage.Text = Localisation.GetString("MsgURLUpdate");
+                return;
+            }
 
             textBoxMessage.Text = Localisation.GetString("UpdateWait1") + " " + MyProgrammOptions.UpdateApplication + Localisation.GetString("UpdateWait2");
             textBoxMessage.Update();
