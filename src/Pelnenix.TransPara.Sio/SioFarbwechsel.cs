@@ -57,7 +57,7 @@ namespace Pelnenix.TransPara.Sio {
         }
 
         private byte CalcChecksumme(byte[] sio_bytes) {
-            int checksumme = 0x03;
+            int checksumme = (int)STEUERZEICHEN_LISTE.ETX;
             int data_count = GetSioLen(sio_bytes);
             for (int i = 0; i < data_count + 1; i++) {
                 checksumme += sio_bytes[i];
@@ -71,7 +71,7 @@ namespace Pelnenix.TransPara.Sio {
             byte len_1, len_2;
             CalcLenBytes(tx_count, out len_1, out len_2);
 
-            sio_bytes[0] = 0x02;  //STX
+            sio_bytes[0] = (byte)STEUERZEICHEN_LISTE.STX;
             sio_bytes[1] = len_1;
             sio_bytes[2] = len_2;
             sio_bytes[3] = (byte)cmd;
@@ -80,25 +80,25 @@ namespace Pelnenix.TransPara.Sio {
                 sio_bytes[i + 4] = data_bytes[i];
             }
             sio_bytes[tx_count + 4] = CalcChecksumme(sio_bytes);
-            sio_bytes[tx_count + 5] = 0x03; //ETX;
+            sio_bytes[tx_count + 5] = (byte)STEUERZEICHEN_LISTE.ETX;
 
             return true;
         } 
 
     public bool SioTransfer(SIO_CMD_LIST cmd, int dat_count, byte[] data_bytes , out byte[] out_rx_bytes) {
-            byte[] TempRxBuffer  = new byte[SIO_BUFFER_LENGTH];
-            byte[] TempTxBuffer = new byte[SIO_BUFFER_LENGTH];
+            byte[] TempTxBuffer  = new byte[SIO_BUFFER_LENGTH];
+            byte[] TempRxBuffer = new byte[SIO_BUFFER_LENGTH];
 
             bool retValue = true;
             int retries = 5;
             do {
 
                 EraseRxBuffer();
-                  retValue = BuildSioString(cmd, dat_count, data_bytes , out TempRxBuffer);
-                if (retValue) retValue = Transmit(TempRxBuffer);
-                if (retValue) retValue = Receive(SIO_BUFFER_LENGTH, out TempTxBuffer);
-                if (retValue) retValue = Receive(SIO_BUFFER_LENGTH, out TempTxBuffer);
-                out_rx_bytes = TempTxBuffer;
+                  retValue = BuildSioString(cmd, dat_count, data_bytes , out TempTxBuffer);
+                if (retValue) retValue = Transmit(TempTxBuffer);
+                if (retValue) retValue = Receive(SIO_BUFFER_LENGTH, out TempRxBuffer);
+                if (retValue) retValue = Receive(SIO_BUFFER_LENGTH, out TempRxBuffer);
+                out_rx_bytes = TempRxBuffer;
                 Thread.Sleep(300);
                 if (!retValue) Thread.Sleep(300);
                 retries--;

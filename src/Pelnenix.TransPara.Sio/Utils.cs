@@ -252,8 +252,7 @@ namespace Pelnenix.TransPara.Sio
         {
             try
             {
-                double dtemp = Convert.ToDouble(str);
-                dret = dtemp;
+                dret = Convert.ToDouble(str);
             }
             catch
             {
