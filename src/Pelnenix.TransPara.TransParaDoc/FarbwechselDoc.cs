@@ -4,7 +4,7 @@ using Pelnenix.TransPara.Sio;
 using static Pelnenix.TransPara.Sio.SioFarbwechsel;
 
 namespace Pelnenix.TransPara.TransParaDoc {
-	public class FarbwechselDoc : Pelnenix.TransPara.TransParaDoc.TransParaDocBasis {
+	public class FarbwechselDoc : TransParaDocBasis {
 		public enum GERÄTE_TYP_LIST {
 			DE44			= 100,
 			DE45			= 101,
@@ -387,7 +387,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 				return LocalFeuchtesensor; 
 			} 
 			set { 
-				if( (int) value < 0 ) { value = (FEUCHTE_SENSOR_LIST)FEUCHTE_SENSOR_LIST.Pelnenix_IST; }
+				if( (int) value < 0 ) { value = FEUCHTE_SENSOR_LIST.Pelnenix_IST; }
 				if( FwVersion.IsFT61SensirionEnable() ) {
 					if( (int) value >= (int) FEUCHTE_SENSOR_LIST.LAST_ENTRY ) { value = FEUCHTE_SENSOR_LIST.Sensirion_SHT7x; }
 				} else { 
@@ -545,8 +545,8 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 				int norm = GetUserMessbereichAnfang( kanal );
 				int dp;
 				double value = Norm2Messwert( kanal, norm, out dp );
-				Pelnenix.TransPara.Sio.Utils.String2Double(str_value, ref value);
-				norm = Messwert2Norm((int)kanal, value);
+				Utils.String2Double(str_value, ref value);
+				norm = Messwert2Norm(kanal, value);
 				SetUserMessbereichAnfang(kanal, norm);
 			}
 			catch( Exception ) {}
@@ -574,8 +574,8 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 				int norm = GetUserMessbereichEnde( kanal );
 				int dp;
 				double value = Norm2Messwert( kanal, norm, out dp );
-				Pelnenix.TransPara.Sio.Utils.String2Double(str_value, ref value);
-				norm = Messwert2Norm((int)kanal, value);
+				Utils.String2Double(str_value, ref value);
+				norm = Messwert2Norm(kanal, value);
 				SetUserMessbereichEnde(kanal, norm);
 			}
 			catch( Exception ) {}
@@ -812,7 +812,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 															Local_Beschreibung = "";
 															for( int i = 0; i < 19 ; i++ ) {
 																if( i < value.Length ) {
-																	if( Pelnenix.TransPara.Sio.Utils.IsCharacter(value[i]) || value[i] == '\0' ) {
+																	if( Utils.IsCharacter(value[i]) || value[i] == '\0' ) {
 																		Local_Beschreibung += value[i];
 																	} else {
 																		Local_Beschreibung += ' ';
@@ -860,7 +860,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			set {
 				double temp = FreierMessbereichAnfang;
 				double teiler = Utils.Nachkomma2Teiler( FreierMessbereichNachkomma );
-				Pelnenix.TransPara.Sio.Utils.String2Double(value, ref temp);
+				Utils.String2Double(value, ref temp);
 				temp *= teiler;
 				FreierMessbereichAnfang = (int)temp;
 			}
@@ -883,7 +883,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			set {
 				double temp = FreierMessbereichEnde;
 				double teiler = Utils.Nachkomma2Teiler( FreierMessbereichNachkomma );
-				Pelnenix.TransPara.Sio.Utils.String2Double(value, ref temp);
+				Utils.String2Double(value, ref temp);
 				temp *= teiler;
 				FreierMessbereichEnde = (int)temp;
 			}
@@ -903,7 +903,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 				try{
 				string erg = "";
 				for( int i = 0; i < 4 && i < Local_FreierMessbereich_Einheit.Length; i++ ) {
-					if( Sio.Utils.IsCharacter(Local_FreierMessbereich_Einheit[i]) ) {
+					if( Utils.IsCharacter(Local_FreierMessbereich_Einheit[i]) ) {
 						erg += Local_FreierMessbereich_Einheit[i];
 					} else {
 						erg += '\0';
@@ -920,7 +920,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 				Local_FreierMessbereich_Einheit = "";
 				for( int i = 0; i < 4 ; i++ ) {
 					if( i < value.Length ) {
-						if( Sio.Utils.IsCharacter(value[i]) ) {
+						if( Utils.IsCharacter(value[i]) ) {
 							Local_FreierMessbereich_Einheit += value[i];
 						} else {
 							Local_FreierMessbereich_Einheit += ' ';
@@ -1077,7 +1077,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 
 		#region Tabellen
 		public static string[] OutputString		= {	"disable", "0 ... 20 mA", "4 ... 20 mA", "0 ... 10 V", "1 ... 5 V", "0,5 ..4,5 V" };
-		public static Pelnenix.TransPara.TransParaDoc.FarbwechselDoc.EinheitenDefinition[]	EINHEITEN_TAB	= new EinheitenDefinition[] {
+		public static EinheitenDefinition[]	EINHEITEN_TAB	= new EinheitenDefinition[] {
 			new EinheitenDefinition( "    ", 1,  EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_SONDER),
 			new EinheitenDefinition( "bar ", 1,  EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_DRUCK),
 			new EinheitenDefinition( "mbar", 1000, EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_DRUCK),
@@ -1097,7 +1097,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			new EinheitenDefinition( "t/m3", 1,  EinheitenDefinition.EINHEITEN_TYP.EINHEIT_TYP_SONDER)
 		};
 
-		public static Pelnenix.TransPara.TransParaDoc.SqrtTableEntry[] SqrtTab = new SqrtTableEntry[] { 
+		public static SqrtTableEntry[] SqrtTab = new SqrtTableEntry[] { 
 			new SqrtTableEntry(	0,       0),
 			new SqrtTableEntry(	17,		 412 ),
 			new SqrtTableEntry(	34,		 583 ),
@@ -1208,7 +1208,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		public override void SioString2RohdatenAnwenderparameter( Byte[] rx_byte ) {
 			Rohdaten_Anwenderparameter = new byte[1000];
 			
-			for( int i = 0; rx_byte[i + 5] != FarbwechselDoc.ETX; i++ ) {
+			for( int i = 0; rx_byte[i + 5] != ETX; i++ ) {
 				Rohdaten_Anwenderparameter[i] = rx_byte[i + 4];
 			}
 		}
@@ -1313,49 +1313,49 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		private void UpdateAnwenderparameter() {
 			for( int i = 0; i < 2; i++ ) {
 
-				SetSchaltpunktEin( i, (int)SioBytes2Short( Rohdaten_Anwenderparameter,	i ) );
-				SetSchaltpunktAus( i, (int)SioBytes2Short( Rohdaten_Anwenderparameter,	2 + i ) );
-				SetSchaltpunktDelay( i, (int)SioBytes2Short( Rohdaten_Anwenderparameter,	4 + i ) );
+				SetSchaltpunktEin( i, SioBytes2Short( Rohdaten_Anwenderparameter,	i ) );
+				SetSchaltpunktAus( i, SioBytes2Short( Rohdaten_Anwenderparameter,	2 + i ) );
+				SetSchaltpunktDelay( i, SioBytes2Short( Rohdaten_Anwenderparameter,	4 + i ) );
 				SetSchaltfunktion( i, (SCHALTFUNKTION_LIST) SioBytes2Short( Rohdaten_Anwenderparameter,	6 + i ) );
 
-				SetUserMessbereichAnfang( i, (int) SioBytes2Short( Rohdaten_Anwenderparameter,	13 + i ) );
-				SetUserMessbereichEnde( i, (int)SioBytes2Short( Rohdaten_Anwenderparameter,	15 + i ) );
-				SetUserEinheit( i,(EINHEITEN_LIST)(int) SioBytes2Short( Rohdaten_Anwenderparameter,	17 + i ) );
-				SetOffsetkorrektur( i, ( (int)SioBytes2Short( Rohdaten_Anwenderparameter,	19 + i )) );
+				SetUserMessbereichAnfang( i, SioBytes2Short( Rohdaten_Anwenderparameter,	13 + i ) );
+				SetUserMessbereichEnde( i, SioBytes2Short( Rohdaten_Anwenderparameter,	15 + i ) );
+				SetUserEinheit( i,(EINHEITEN_LIST)SioBytes2Short( Rohdaten_Anwenderparameter,	17 + i ) );
+				SetOffsetkorrektur( i, SioBytes2Short( Rohdaten_Anwenderparameter,	19 + i ) );
 				SetSpannekorrektur( i, SioBytes2Short( Rohdaten_Anwenderparameter,	21 + i ) );
 				SetDamping( i, SioBytes2Short( Rohdaten_Anwenderparameter,	23 + i ) );
 
-				SetDAC_GrenzMin( i, (int)SioBytes2Short( Rohdaten_Anwenderparameter,	27 + i ) );
-				SetDAC_GrenzMax( i, (int)SioBytes2Short( Rohdaten_Anwenderparameter,	29 + i ) );
-				SetDAC_Error( i, (int)SioBytes2Short( Rohdaten_Anwenderparameter,	31 + i ) );
-				SetNullpunkt( i, (int)SioBytes2Short( Rohdaten_Anwenderparameter,	33 + i ) );
+				SetDAC_GrenzMin( i, SioBytes2Short( Rohdaten_Anwenderparameter,	27 + i ) );
+				SetDAC_GrenzMax( i, SioBytes2Short( Rohdaten_Anwenderparameter,	29 + i ) );
+				SetDAC_Error( i, SioBytes2Short( Rohdaten_Anwenderparameter,	31 + i ) );
+				SetNullpunkt( i, SioBytes2Short( Rohdaten_Anwenderparameter,	33 + i ) );
 
 				SetFunktion( i, SioBytes2Short( Rohdaten_Anwenderparameter,	51 + i )); 
 			}
-			SetFarbumschaltung( FARB_UMSCHALTUNG.ROT_GELB, (int)SioBytes2Short( Rohdaten_Anwenderparameter,	10 ) );
-			SetFarbumschaltung( FARB_UMSCHALTUNG.GELB_GRUEN, (int)SioBytes2Short( Rohdaten_Anwenderparameter,	8 ) );
-			SetFarbumschaltung( FARB_UMSCHALTUNG.GRUEN_GELB, (int)SioBytes2Short( Rohdaten_Anwenderparameter,	9 ) );
-			SetFarbumschaltung( FARB_UMSCHALTUNG.GELB_ROT, (int)SioBytes2Short( Rohdaten_Anwenderparameter,	11 ) );
+			SetFarbumschaltung( FARB_UMSCHALTUNG.ROT_GELB, SioBytes2Short( Rohdaten_Anwenderparameter,	10 ) );
+			SetFarbumschaltung( FARB_UMSCHALTUNG.GELB_GRUEN, SioBytes2Short( Rohdaten_Anwenderparameter,	8 ) );
+			SetFarbumschaltung( FARB_UMSCHALTUNG.GRUEN_GELB, SioBytes2Short( Rohdaten_Anwenderparameter,	9 ) );
+			SetFarbumschaltung( FARB_UMSCHALTUNG.GELB_ROT, SioBytes2Short( Rohdaten_Anwenderparameter,	11 ) );
 
-			Hintergrundbeleuchtung = (HINTERGRUNDFARBE_LIST)(int)SioBytes2Short( Rohdaten_Anwenderparameter,	12 );
+			Hintergrundbeleuchtung = (HINTERGRUNDFARBE_LIST)SioBytes2Short( Rohdaten_Anwenderparameter,	12 );
 
-			Password = (int)SioBytes2Short( Rohdaten_Anwenderparameter,	25 );
-			DisplayTime = (int)SioBytes2Short( Rohdaten_Anwenderparameter,	26 );
+			Password = SioBytes2Short( Rohdaten_Anwenderparameter,	25 );
+			DisplayTime = SioBytes2Short( Rohdaten_Anwenderparameter,	26 );
 
-			LCD_Kontrast = (int)SioBytes2Short( Rohdaten_Anwenderparameter,	35 );
+			LCD_Kontrast = SioBytes2Short( Rohdaten_Anwenderparameter,	35 );
 			Limit = (SioBytes2Short( Rohdaten_Anwenderparameter,	36 ) != 0);
-			LCD_Hysterese = (int) SioBytes2Short( Rohdaten_Anwenderparameter,	37 );
-			LCD_Delay = (int)SioBytes2Short( Rohdaten_Anwenderparameter,	38 );
+			LCD_Hysterese = SioBytes2Short( Rohdaten_Anwenderparameter,	37 );
+			LCD_Delay = SioBytes2Short( Rohdaten_Anwenderparameter,	38 );
 			DisplayMode = (SioBytes2Short( Rohdaten_Anwenderparameter,	39 ) != 0);
-			Channel2_Show = (int)SioBytes2Short( Rohdaten_Anwenderparameter,	40 );
-			channelDisplay = (int)SioBytes2Short( Rohdaten_Anwenderparameter,	59 );
+			Channel2_Show = SioBytes2Short( Rohdaten_Anwenderparameter,	40 );
+			channelDisplay = SioBytes2Short( Rohdaten_Anwenderparameter,	59 );
 
 			Beschreibung = SioBytes2String( Rohdaten_Anwenderparameter,	41, 10 );
 			FreierMessbereichAnfang = SioBytes2Short( Rohdaten_Anwenderparameter,	53 );
 			FreierMessbereichEnde = SioBytes2Short( Rohdaten_Anwenderparameter,	54 );
 			FreierMessbereichNachkomma = SioBytes2Short( Rohdaten_Anwenderparameter,	55 );
 			FreierMessbereichEinheit = SioBytes2String( Rohdaten_Anwenderparameter,	56, 3 );
-			KontaktZuordnung = (KONTAKT_ZUORDNUNG_LIST)(int)SioBytes2Short( Rohdaten_Anwenderparameter,	60 );
+			KontaktZuordnung = (KONTAKT_ZUORDNUNG_LIST)SioBytes2Short( Rohdaten_Anwenderparameter,	60 );
 
 			if( FreierMessbereichEinheit.Length > 4 ) {
 				FreierMessbereichEinheit = FreierMessbereichEinheit.Substring(0,4);
@@ -1561,9 +1561,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		}
 
 		public string GetDruckEinheitString( int index ) {
-			string einheit_str = "";
-			einheit_str = EINHEITEN_TAB[(int)GetUserEinheit(index)].text;
-			return einheit_str;
+			return EINHEITEN_TAB[(int)GetUserEinheit(index)].text;
 		}
 
 		public string GetSchaltpunktEinheitString( int kanal ) {
@@ -1578,7 +1576,6 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			double scale_min = 0;
 			double scale_max = 100;
 			int nachkomma = 0;
-			double erg;
 			switch( GetAnzeigeMode(kanal) ) {
 				case ANZEIGE_MODE_LIST.MesswertAnzeige:
 					scale_min = GetMbAnfang(kanal);
@@ -1599,7 +1596,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 					break;
 			}
 			double teiler = Utils.Nachkomma2Teiler(nachkomma );
-			double val = 0,val_temp;
+			double val_temp;
 
 			val_temp = (normWert - 0);
 			val_temp *= (scale_max - scale_min);
@@ -1608,9 +1605,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			{
 				val_temp += scale_min;
 			}
-			val = val_temp / teiler;
-			erg = val;
-			return erg;
+			return val_temp / teiler;
 		}
 		//-----------------------------------------
 
@@ -1702,15 +1697,13 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 
 		
 		public double Norm2TabSollwert( int value ) {
-			double erg;
 			double temp = (value - 0); 
 			double teiler = Utils.Nachkomma2Teiler( FreierMessbereichNachkomma );
 			temp *= FreierMessbereichEnde - FreierMessbereichAnfang;
 			temp /= NORM_MAX - 0;
 			temp += FreierMessbereichAnfang;
 			temp /= teiler;
-			erg = temp;
-			return erg;
+			return temp;
 		}
 
 
@@ -2074,7 +2067,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 
 		public void	InitRadizierung() {
 			for( int i = 0; i < MAX_TAB_COUNT; i++ ) {
-				SetTabEntry( i, (int)SqrtTab[i].norm_ist, (int)SqrtTab[i].norm_soll );
+				SetTabEntry( i, SqrtTab[i].norm_ist, SqrtTab[i].norm_soll );
 			}
 			TabCount = MAX_TAB_COUNT;
 		}
@@ -2222,7 +2215,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 						FeuchteSensor = FEUCHTE_SENSOR_LIST.Pelnenix_IST;
 					}
 					if( version >= 1004 ) {
-						MenuLanguage = (int)reader.ReadInt32();
+						MenuLanguage = reader.ReadInt32();
 					} else {
 						MenuLanguage = 0;
 					}
@@ -2516,7 +2509,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			Channel2_Show	= 0;
 			KontaktZuordnung = KONTAKT_ZUORDNUNG_LIST.P1_steuert_R1_und_R2;
 
-			Hintergrundbeleuchtung = (HINTERGRUNDFARBE_LIST)HINTERGRUNDFARBE_LIST.Auto1;
+			Hintergrundbeleuchtung = HINTERGRUNDFARBE_LIST.Auto1;
 			DisplayTime = 0;
 
 			SetNullpunkt(0, 0);
@@ -2558,7 +2551,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			SetDefaultUserDaten();
 		}
 
-		public void StandardDeviceParameter( Pelnenix.TransPara.TransParaDoc.FarbwechselDoc.GERÄTE_TYP_LIST typ ) { 
+		public void StandardDeviceParameter( GERÄTE_TYP_LIST typ ) { 
 			switch( typ ) {
 				case FarbwechselDoc.GERÄTE_TYP_LIST.FT61:	
 					SetNachkomma(0, 0);
