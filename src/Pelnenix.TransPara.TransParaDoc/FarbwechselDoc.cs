@@ -256,8 +256,8 @@ namespace Pelnenix.TransPara.TransParaDoc {
 		private int			Local_InputTyp;
 		public int			InputTyp					{	get { return Local_InputTyp; }
 												 			set { 
-																if( value < 100 ) { value = 100; }
-																if( value >= (int)GERÄTE_TYP_LIST.LAST_ENTRY ) { value = 102; }
+																if( value < (int)GERÄTE_TYP_LIST.DE44 ) { value = (int)GERÄTE_TYP_LIST.DE44; }
+																if( value >= (int)GERÄTE_TYP_LIST.LAST_ENTRY ) { value = (int)GERÄTE_TYP_LIST.DE46; }
 																Local_InputTyp = value; 
 																SetupDeviceKennung(value);
 															}
@@ -521,7 +521,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			int norm = GetFarbumschaltung( typ );
 			double value = GetNorm2Messwert( NORM2ANZ_OPTION_LIST.NO_OPTION, kanal, norm );
 
-			if( kanal == 0 && GetFunktion( kanal ) != 0 ) {
+			if( kanal == 0 && GetFunktion( kanal ) != (int)FarbwechselFunktion.Linear ) {
 				return FormatMesswert( value, FreierMessbereichNachkomma );
 			}
 			else {
@@ -833,7 +833,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		//--------------------------
 
 		public void		SetFunktion( int kanal, int value ) { 
-			if( kanal < 2) { Local_Funktion[kanal] = Math.Min(value, 2); InitFunktion(Local_Funktion[kanal]); }
+			if( kanal < 2) { Local_Funktion[kanal] = Math.Min(value, (int)FarbwechselFunktion.Tabelle); InitFunktion(Local_Funktion[kanal]); }
 		}
 
 		public int	GetFunktion( int kanal ) {
@@ -963,11 +963,11 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 
 		public void SetTabEntry( int index, int ist, int soll ) {
 			if( index < Local_TabEntry.Length ) {
-				if( soll < 0 )		{ soll = 0; }
-				if( soll > 10000 )	{ soll = 10000; }
+				if( soll < NORM_MIN )	{ soll = (int)NORM_MIN; }
+				if( soll > NORM_MAX )	{ soll = (int)NORM_MAX; }
 				Local_TabEntry[index].norm_soll = soll;
-				if( ist < 0 )		{ ist = 0; }
-				if( ist > 10000 )	{ ist = 10000; }
+				if( ist < NORM_MIN )	{ ist = (int)NORM_MIN; }
+				if( ist > NORM_MAX )	{ ist = (int)NORM_MAX; }
 				Local_TabEntry[index].norm_ist = ist;
 			}
 		}
@@ -1009,7 +1009,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			} 
 			set { 
 				if( (int) value < 0 ) { value = DICHTE_KORREKTUR_TYP.DEAKTIV; }
-				if( (int) value > 2 ) { value = DICHTE_KORREKTUR_TYP.DEAKTIV; }
+				if( (int) value > (int)DICHTE_KORREKTUR_TYP.DIVISION ) { value = DICHTE_KORREKTUR_TYP.DEAKTIV; }
 				LocalDichteKorrekurTyp = (int)value; 
 			} 
 		}
@@ -1133,7 +1133,9 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 
 		#region Enums
 		public enum FarbwechselFunktion {
-			Linear					= 0
+			Linear					= 0,
+			Radizierung				= 1,
+			Tabelle					= 2
 		};
 
 		public enum ANZEIGE_MODE_LIST {
@@ -1174,8 +1176,8 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 
 		//	 DESIGN CONTRACT
 		private bool CheckInputTyp( int typ ) {
-			if( typ < 100 ) { return false; }
-			if( typ >= 119 ) { return false; }
+			if( typ < (int)GERÄTE_TYP_LIST.DE44 ) { return false; }
+			if( typ >= (int)GERÄTE_TYP_LIST.LAST_ENTRY ) { return false; }
 			return true;
 		}
 
@@ -1283,110 +1285,110 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		}
 
 		private void UpdateWerksparameter() {
-			G_Kennung = SioBytes2String( Rohdaten_Werksabgleich, 0, 5 );
-			Seriennummer = FormatSeriennummer(SioBytes2String( Rohdaten_Werksabgleich, 5, 7 ) );
-			InputTyp = SioBytes2Short( Rohdaten_Werksabgleich, 12 );
+			G_Kennung = SioBytes2String( Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.G_Kennung, 5 );
+			Seriennummer = FormatSeriennummer(SioBytes2String( Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.Seriennummer, 7 ) );
+			InputTyp = SioBytes2Short( Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.InputTyp );
 			for( int i = 0; i < 5; i++) {
-				SetADC( 0, i, SioBytes2Short( Rohdaten_Werksabgleich, 13 + i ) );
+				SetADC( 0, i, SioBytes2Short( Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.ADC_ABGL_P1 + i ) );
 			}
 			for( int i = 0; i < 5; i++) {
-				SetADC( 1, i, SioBytes2Short( Rohdaten_Werksabgleich, 18 + i ) );
+				SetADC( 1, i, SioBytes2Short( Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.ADC_ABGL_P2 + i ) );
 			}
 			for( int i = 0; i < 2; i++ ) {
-				SetDAC_I( i, SioBytes2Short( Rohdaten_Werksabgleich,	23 + i ) );
-				SetDAC_U( i, SioBytes2Short( Rohdaten_Werksabgleich,	25 + i ) );
-				SetDAC2( i,  SioBytes2Short( Rohdaten_Werksabgleich,	27 + i ) );
-				SetNachkomma( i,  SioBytes2Short( Rohdaten_Werksabgleich,	29 + i ) );
-				SetMbAnfang( i,  SioBytes2Short( Rohdaten_Werksabgleich,	31 + i ) );
-				SetMbEnde( i,  SioBytes2Short( Rohdaten_Werksabgleich,	33 + i ) );
-				SetGrundEinheit( i, (EINHEITEN_LIST)(SioBytes2Short( Rohdaten_Werksabgleich,	35 + i )) );
-				SetOutput( i,  (OUTPUT_TYP_LIST) (SioBytes2Short( Rohdaten_Werksabgleich,	41 + i )) );
+				SetDAC_I( i, SioBytes2Short( Rohdaten_Werksabgleich,	(int)WERKS_PARAMETER_LIST.DAC_I_ABGL + i ) );
+				SetDAC_U( i, SioBytes2Short( Rohdaten_Werksabgleich,	(int)WERKS_PARAMETER_LIST.DAC_U_ABGL + i ) );
+				SetDAC2( i,  SioBytes2Short( Rohdaten_Werksabgleich,	(int)WERKS_PARAMETER_LIST.DAC_2_ABGL + i ) );
+				SetNachkomma( i,  SioBytes2Short( Rohdaten_Werksabgleich,	(int)WERKS_PARAMETER_LIST.Nachkomma + i ) );
+				SetMbAnfang( i,  SioBytes2Short( Rohdaten_Werksabgleich,	(int)WERKS_PARAMETER_LIST.MB_ANF + i ) );
+				SetMbEnde( i,  SioBytes2Short( Rohdaten_Werksabgleich,	(int)WERKS_PARAMETER_LIST.MB_END + i ) );
+				SetGrundEinheit( i, (EINHEITEN_LIST)(SioBytes2Short( Rohdaten_Werksabgleich,	(int)WERKS_PARAMETER_LIST.GrundEinheit + i )) );
+				SetOutput( i,  (OUTPUT_TYP_LIST) (SioBytes2Short( Rohdaten_Werksabgleich,	(int)WERKS_PARAMETER_LIST.Output + i )) );
 			}
-			TK_Offset = SioBytes2Short( Rohdaten_Werksabgleich, 37 );
-			TK_Spanne = SioBytes2Short( Rohdaten_Werksabgleich, 38 );
-			TK_OC2 = SioBytes2Short( Rohdaten_Werksabgleich, 39 );
-			OC2 = SioBytes2Short( Rohdaten_Werksabgleich, 40 );
-			KontakteEnable = (SioBytes2Short( Rohdaten_Werksabgleich, 43 ) != 0);
-			FeuchteSensor = (FEUCHTE_SENSOR_LIST)SioBytes2Short( Rohdaten_Werksabgleich, 44 );
+			TK_Offset = SioBytes2Short( Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.TK_Offset );
+			TK_Spanne = SioBytes2Short( Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.TK_Spanne );
+			TK_OC2 = SioBytes2Short( Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.TK_OC2 );
+			OC2 = SioBytes2Short( Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.OC2 );
+			KontakteEnable = (SioBytes2Short( Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.KontakteEnable ) != 0);
+			FeuchteSensor = (FEUCHTE_SENSOR_LIST)SioBytes2Short( Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.FeuchteTransmitterTyp );
 		}
 
 		private void UpdateAnwenderparameter() {
 			for( int i = 0; i < 2; i++ ) {
 
-				SetSchaltpunktEin( i, SioBytes2Short( Rohdaten_Anwenderparameter,	i ) );
-				SetSchaltpunktAus( i, SioBytes2Short( Rohdaten_Anwenderparameter,	2 + i ) );
-				SetSchaltpunktDelay( i, SioBytes2Short( Rohdaten_Anwenderparameter,	4 + i ) );
-				SetSchaltfunktion( i, (SCHALTFUNKTION_LIST) SioBytes2Short( Rohdaten_Anwenderparameter,	6 + i ) );
+				SetSchaltpunktEin( i, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.SchaltpunktEin + i ) );
+				SetSchaltpunktAus( i, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.SchaltpunktAus + i ) );
+				SetSchaltpunktDelay( i, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Schaltpunkt_Delay + i ) );
+				SetSchaltfunktion( i, (SCHALTFUNKTION_LIST) SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Schaltfunktion + i ) );
 
-				SetUserMessbereichAnfang( i, SioBytes2Short( Rohdaten_Anwenderparameter,	13 + i ) );
-				SetUserMessbereichEnde( i, SioBytes2Short( Rohdaten_Anwenderparameter,	15 + i ) );
-				SetUserEinheit( i,(EINHEITEN_LIST)SioBytes2Short( Rohdaten_Anwenderparameter,	17 + i ) );
-				SetOffsetkorrektur( i, SioBytes2Short( Rohdaten_Anwenderparameter,	19 + i ) );
-				SetSpannekorrektur( i, SioBytes2Short( Rohdaten_Anwenderparameter,	21 + i ) );
-				SetDamping( i, SioBytes2Short( Rohdaten_Anwenderparameter,	23 + i ) );
+				SetUserMessbereichAnfang( i, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.UserMessbereichAnfang + i ) );
+				SetUserMessbereichEnde( i, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.UserMessbereichEnde + i ) );
+				SetUserEinheit( i,(EINHEITEN_LIST)SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.UserEinheit + i ) );
+				SetOffsetkorrektur( i, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.OffsetKorerektur + i ) );
+				SetSpannekorrektur( i, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.SpanneKorrektur + i ) );
+				SetDamping( i, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Damping + i ) );
 
-				SetDAC_GrenzMin( i, SioBytes2Short( Rohdaten_Anwenderparameter,	27 + i ) );
-				SetDAC_GrenzMax( i, SioBytes2Short( Rohdaten_Anwenderparameter,	29 + i ) );
-				SetDAC_Error( i, SioBytes2Short( Rohdaten_Anwenderparameter,	31 + i ) );
-				SetNullpunkt( i, SioBytes2Short( Rohdaten_Anwenderparameter,	33 + i ) );
+				SetDAC_GrenzMin( i, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.DAC_GrenzMin + i ) );
+				SetDAC_GrenzMax( i, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.DAC_GrenzMax + i ) );
+				SetDAC_Error( i, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.DAC_Error + i ) );
+				SetNullpunkt( i, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Nullpunkt + i ) );
 
-				SetFunktion( i, SioBytes2Short( Rohdaten_Anwenderparameter,	51 + i )); 
+				SetFunktion( i, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Funktion + i )); 
 			}
-			SetFarbumschaltung( FARB_UMSCHALTUNG.ROT_GELB, SioBytes2Short( Rohdaten_Anwenderparameter,	10 ) );
-			SetFarbumschaltung( FARB_UMSCHALTUNG.GELB_GRUEN, SioBytes2Short( Rohdaten_Anwenderparameter,	8 ) );
-			SetFarbumschaltung( FARB_UMSCHALTUNG.GRUEN_GELB, SioBytes2Short( Rohdaten_Anwenderparameter,	9 ) );
-			SetFarbumschaltung( FARB_UMSCHALTUNG.GELB_ROT, SioBytes2Short( Rohdaten_Anwenderparameter,	11 ) );
+			SetFarbumschaltung( FARB_UMSCHALTUNG.ROT_GELB, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Gelb_Rot_Umschaltung ) );
+			SetFarbumschaltung( FARB_UMSCHALTUNG.GELB_GRUEN, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Gruen_Gelb_Umschaltung ) );
+			SetFarbumschaltung( FARB_UMSCHALTUNG.GRUEN_GELB, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Gruen_Gelb_Umschaltung + 1 ) );
+			SetFarbumschaltung( FARB_UMSCHALTUNG.GELB_ROT, SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Gelb_Rot_Umschaltung + 1 ) );
 
-			Hintergrundbeleuchtung = (HINTERGRUNDFARBE_LIST)SioBytes2Short( Rohdaten_Anwenderparameter,	12 );
+			Hintergrundbeleuchtung = (HINTERGRUNDFARBE_LIST)SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Hintergrundfarbe );
 
-			Password = SioBytes2Short( Rohdaten_Anwenderparameter,	25 );
-			DisplayTime = SioBytes2Short( Rohdaten_Anwenderparameter,	26 );
+			Password = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Password );
+			DisplayTime = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.DisplayTime );
 
-			LCD_Kontrast = SioBytes2Short( Rohdaten_Anwenderparameter,	35 );
-			Limit = (SioBytes2Short( Rohdaten_Anwenderparameter,	36 ) != 0);
-			LCD_Hysterese = SioBytes2Short( Rohdaten_Anwenderparameter,	37 );
-			LCD_Delay = SioBytes2Short( Rohdaten_Anwenderparameter,	38 );
-			DisplayMode = (SioBytes2Short( Rohdaten_Anwenderparameter,	39 ) != 0);
-			Channel2_Show = SioBytes2Short( Rohdaten_Anwenderparameter,	40 );
-			channelDisplay = SioBytes2Short( Rohdaten_Anwenderparameter,	59 );
+			LCD_Kontrast = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Kontrast );
+			Limit = (SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Limit ) != 0);
+			LCD_Hysterese = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.LCD_Hysterese );
+			LCD_Delay = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.LCD_Delay );
+			DisplayMode = (SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.DisplayMode ) != 0);
+			Channel2_Show = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Channel2Show );
+			channelDisplay = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.ChannelDisplay );
 
-			Beschreibung = SioBytes2String( Rohdaten_Anwenderparameter,	41, 10 );
-			FreierMessbereichAnfang = SioBytes2Short( Rohdaten_Anwenderparameter,	53 );
-			FreierMessbereichEnde = SioBytes2Short( Rohdaten_Anwenderparameter,	54 );
-			FreierMessbereichNachkomma = SioBytes2Short( Rohdaten_Anwenderparameter,	55 );
-			FreierMessbereichEinheit = SioBytes2String( Rohdaten_Anwenderparameter,	56, 3 );
-			KontaktZuordnung = (KONTAKT_ZUORDNUNG_LIST)SioBytes2Short( Rohdaten_Anwenderparameter,	60 );
+			Beschreibung = SioBytes2String( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.Beschreibung, 10 );
+			FreierMessbereichAnfang = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.FreierMessbereichAnfang );
+			FreierMessbereichEnde = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.FreierMessbereichEnde );
+			FreierMessbereichNachkomma = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.FreierMessbereichNachkomma );
+			FreierMessbereichEinheit = SioBytes2String( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.FreierMessbereichEinheit, 3 );
+			KontaktZuordnung = (KONTAKT_ZUORDNUNG_LIST)SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.KontaktZuordnung );
 
 			if( FreierMessbereichEinheit.Length > 4 ) {
 				FreierMessbereichEinheit = FreierMessbereichEinheit.Substring(0,4);
 			}
 
 			if( FwVersion.IsEnableDichtekorrektur() ) {
-				DichteKorrekturAnfang = SioBytes2Short( Rohdaten_Anwenderparameter,	61 ); 
-				DichteKorrekturEnde = SioBytes2Short( Rohdaten_Anwenderparameter,	62 );
-				DichteKorrekturTyp = (DICHTE_KORREKTUR_TYP)SioBytes2Short( Rohdaten_Anwenderparameter,	63 );
-				ZuordnungAnalogausgang2 = (ZUORDNUNG_AUSGANG2_LIST)SioBytes2Short( Rohdaten_Anwenderparameter,	64 );
+				DichteKorrekturAnfang = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.DichteKorrekturAnfang ); 
+				DichteKorrekturEnde = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.DichteKorrekturEnde );
+				DichteKorrekturTyp = (DICHTE_KORREKTUR_TYP)SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.DichteKorrekturTyp );
+				ZuordnungAnalogausgang2 = (ZUORDNUNG_AUSGANG2_LIST)SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.ZuordnungAnalogausgang2 );
 			}
 
 			if( ! FwVersion.IsEnable6stelligeAnzeige() ) {
 				FreierMessbereichNachkomma = Math.Min( 4, FreierMessbereichNachkomma );
 			}
 
-			TabCount = SioBytes2Short( Rohdaten_Anwenderparameter,	80 );
+			TabCount = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.TabCount );
 			for( int i = 0; i < MAX_TAB_COUNT; i++ ) {
-				int ist =  SioBytes2Short( Rohdaten_Anwenderparameter, 81 + i * 2 );
-				int soll =  SioBytes2Short( Rohdaten_Anwenderparameter, 81 + i * 2 + 1 );
+				int ist =  SioBytes2Short( Rohdaten_Anwenderparameter, (int)ANWENDER_PARAMETER_LIST.TabEntry + i * 2 );
+				int soll =  SioBytes2Short( Rohdaten_Anwenderparameter, (int)ANWENDER_PARAMETER_LIST.TabEntry + i * 2 + 1 );
 				SetTabEntry(i, ist, soll);
 			}
 			if( FwVersion.IsEnableMenuLanguage() ) {
-				MenuLanguage = SioBytes2Short( Rohdaten_Anwenderparameter,	65 ); 
+				MenuLanguage = SioBytes2Short( Rohdaten_Anwenderparameter,	(int)ANWENDER_PARAMETER_LIST.MenuLanguage ); 
 			}
 		}
 
 		private void UpdateBetriebszaehler() {
-			Betriebsstunden = SioBytes2ULong( Rohdaten_Betriebszaehler, 0 );
-			SetRelaisCounter( 0, SioBytes2ULong( Rohdaten_Betriebszaehler, 2 ) );
-			SetRelaisCounter( 1, SioBytes2ULong( Rohdaten_Betriebszaehler, 4 ) );
+			Betriebsstunden = SioBytes2ULong( Rohdaten_Betriebszaehler, (int)BETRIEBSZAEHLER_LIST.BetriebsStunden );
+			SetRelaisCounter( 0, SioBytes2ULong( Rohdaten_Betriebszaehler, (int)BETRIEBSZAEHLER_LIST.RelaisCounter ) );
+			SetRelaisCounter( 1, SioBytes2ULong( Rohdaten_Betriebszaehler, (int)BETRIEBSZAEHLER_LIST.RelaisCounter + 2 ) );
 		}
 		
 		public void GetFormularData(SIO_RANGE_LIST range)
@@ -1400,105 +1402,105 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		}
 
 		private void GetFormularWerksparameter() {
-			String2SioBytes( G_Kennung, ref Local_Rohdaten_Werksabgleich, 0, 5 );
+			String2SioBytes( G_Kennung, ref Local_Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.G_Kennung, 5 );
 			string str = FormatSeriennummer(Seriennummer);
-			String2SioBytes( str, ref Local_Rohdaten_Werksabgleich, 5, 7 );
-			Short2Siobytes( (short)InputTyp, ref Local_Rohdaten_Werksabgleich, 12 );
+			String2SioBytes( str, ref Local_Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.Seriennummer, 7 );
+			Short2Siobytes( (short)InputTyp, ref Local_Rohdaten_Werksabgleich, (int)WERKS_PARAMETER_LIST.InputTyp );
 			for( int i = 0; i < 5; i++) {
-				Short2Siobytes( (short)GetADC( 0, i ), ref Local_Rohdaten_Werksabgleich, 	13 + i );
+				Short2Siobytes( (short)GetADC( 0, i ), ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.ADC_ABGL_P1 + i );
 			}
 			for( int i = 0; i < 5; i++) {
-				Short2Siobytes( (short)GetADC( 1, i ), ref Local_Rohdaten_Werksabgleich, 	18 + i );
+				Short2Siobytes( (short)GetADC( 1, i ), ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.ADC_ABGL_P2 + i );
 			}
 			for( int i = 0; i < 2; i++ ) {
-				Short2Siobytes( (short)GetDAC_I( i ), ref Local_Rohdaten_Werksabgleich, 	23 + i );
-				Short2Siobytes( (short)GetDAC_U( i ), ref Local_Rohdaten_Werksabgleich, 	25 + i );
-				Short2Siobytes( (short)GetDAC2( i ), ref Local_Rohdaten_Werksabgleich, 	27 + i );
-				Short2Siobytes( (short)GetNachkomma( i ), ref Local_Rohdaten_Werksabgleich,	29 + i );
-				Short2Siobytes( (short)GetMbAnfang( i ), ref Local_Rohdaten_Werksabgleich, 	31 + i );
-				Short2Siobytes( (short)GetMbEnde( i ), ref Local_Rohdaten_Werksabgleich, 	33 + i );
-				Short2Siobytes( (short)GetGrundEinheit( i ), ref Local_Rohdaten_Werksabgleich, 	35 + i );
-				Short2Siobytes( (short)GetOutput( i ), ref Local_Rohdaten_Werksabgleich, 	41 + i );
+				Short2Siobytes( (short)GetDAC_I( i ), ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.DAC_I_ABGL + i );
+				Short2Siobytes( (short)GetDAC_U( i ), ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.DAC_U_ABGL + i );
+				Short2Siobytes( (short)GetDAC2( i ), ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.DAC_2_ABGL + i );
+				Short2Siobytes( (short)GetNachkomma( i ), ref Local_Rohdaten_Werksabgleich,	(int)WERKS_PARAMETER_LIST.Nachkomma + i );
+				Short2Siobytes( (short)GetMbAnfang( i ), ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.MB_ANF + i );
+				Short2Siobytes( (short)GetMbEnde( i ), ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.MB_END + i );
+				Short2Siobytes( (short)GetGrundEinheit( i ), ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.GrundEinheit + i );
+				Short2Siobytes( (short)GetOutput( i ), ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.Output + i );
 			}
-			Short2Siobytes( (short)TK_Offset, ref Local_Rohdaten_Werksabgleich, 	37 );
-			Short2Siobytes( (short)TK_Spanne, ref Local_Rohdaten_Werksabgleich, 	38 );
-			Short2Siobytes( (short)TK_OC2, ref Local_Rohdaten_Werksabgleich, 	39 );
-			Short2Siobytes( (short)OC2, ref Local_Rohdaten_Werksabgleich, 	40 );
-			Short2Siobytes( (short)(KontakteEnable?1:0), ref Local_Rohdaten_Werksabgleich, 	43 );
-			Short2Siobytes( (short)FeuchteSensor, ref Local_Rohdaten_Werksabgleich, 	44 );
+			Short2Siobytes( (short)TK_Offset, ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.TK_Offset );
+			Short2Siobytes( (short)TK_Spanne, ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.TK_Spanne );
+			Short2Siobytes( (short)TK_OC2, ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.TK_OC2 );
+			Short2Siobytes( (short)OC2, ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.OC2 );
+			Short2Siobytes( (short)(KontakteEnable?1:0), ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.KontakteEnable );
+			Short2Siobytes( (short)FeuchteSensor, ref Local_Rohdaten_Werksabgleich, 	(int)WERKS_PARAMETER_LIST.FeuchteTransmitterTyp );
 		}
 
 		private void GetFormularAnwenderparameter() {
 			for( int i = 0; i < 2; i++ ) {
-				Short2Siobytes( (short)GetSchaltpunktEin(i), ref Local_Rohdaten_Anwenderparameter, 	0 + i );
-				Short2Siobytes( (short)GetSchaltpunktAus(i), ref Local_Rohdaten_Anwenderparameter, 		2 + i );
-				Short2Siobytes( (short)GetSchaltpunktDelay(i), ref Local_Rohdaten_Anwenderparameter, 	4 + i );
-				Short2Siobytes( (short)GetSchaltfunktion(i), ref Local_Rohdaten_Anwenderparameter, 	6 + i );
+				Short2Siobytes( (short)GetSchaltpunktEin(i), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.SchaltpunktEin + i );
+				Short2Siobytes( (short)GetSchaltpunktAus(i), ref Local_Rohdaten_Anwenderparameter, 		(int)ANWENDER_PARAMETER_LIST.SchaltpunktAus + i );
+				Short2Siobytes( (short)GetSchaltpunktDelay(i), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Schaltpunkt_Delay + i );
+				Short2Siobytes( (short)GetSchaltfunktion(i), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Schaltfunktion + i );
 
-				Short2Siobytes( (short)GetUserMessbereichAnfang(i), ref Local_Rohdaten_Anwenderparameter, 	13 + i );
-				Short2Siobytes( (short)GetUserMessbereichEnde(i), ref Local_Rohdaten_Anwenderparameter, 	15 + i );
-				Short2Siobytes( (short)GetUserEinheit(i), ref Local_Rohdaten_Anwenderparameter, 	17 + i );
-				Short2Siobytes( (short)GetOffsetkorrektur(i), ref Local_Rohdaten_Anwenderparameter, 		19 + i );
-				Short2Siobytes( (short)GetSpannekorrektur(i), ref Local_Rohdaten_Anwenderparameter, 		21 + i );
-				Short2Siobytes( (short)GetDamping(i), ref Local_Rohdaten_Anwenderparameter, 	23 + i );
+				Short2Siobytes( (short)GetUserMessbereichAnfang(i), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.UserMessbereichAnfang + i );
+				Short2Siobytes( (short)GetUserMessbereichEnde(i), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.UserMessbereichEnde + i );
+				Short2Siobytes( (short)GetUserEinheit(i), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.UserEinheit + i );
+				Short2Siobytes( (short)GetOffsetkorrektur(i), ref Local_Rohdaten_Anwenderparameter, 		(int)ANWENDER_PARAMETER_LIST.OffsetKorerektur + i );
+				Short2Siobytes( (short)GetSpannekorrektur(i), ref Local_Rohdaten_Anwenderparameter, 		(int)ANWENDER_PARAMETER_LIST.SpanneKorrektur + i );
+				Short2Siobytes( (short)GetDamping(i), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Damping + i );
 
-				Short2Siobytes( (short)GetDAC_GrenzMin(i), ref Local_Rohdaten_Anwenderparameter, 	27 + i );
-				Short2Siobytes( (short)GetDAC_GrenzMax(i), ref Local_Rohdaten_Anwenderparameter, 	29 + i );
-				Short2Siobytes( (short)GetDAC_Error(i), ref Local_Rohdaten_Anwenderparameter, 	31 + i );
-				Short2Siobytes( (short)GetNullpunkt(i), ref Local_Rohdaten_Anwenderparameter, 	33 + i );
+				Short2Siobytes( (short)GetDAC_GrenzMin(i), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.DAC_GrenzMin + i );
+				Short2Siobytes( (short)GetDAC_GrenzMax(i), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.DAC_GrenzMax + i );
+				Short2Siobytes( (short)GetDAC_Error(i), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.DAC_Error + i );
+				Short2Siobytes( (short)GetNullpunkt(i), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Nullpunkt + i );
 
-				Short2Siobytes( (short)GetFunktion(i), ref Local_Rohdaten_Anwenderparameter, 	51 + i );
+				Short2Siobytes( (short)GetFunktion(i), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Funktion + i );
 			}
 			
-			Short2Siobytes( (short)GetFarbumschaltung( FarbwechselDoc.FARB_UMSCHALTUNG.ROT_GELB ), ref Local_Rohdaten_Anwenderparameter, 	10 );
-			Short2Siobytes( (short)GetFarbumschaltung( FarbwechselDoc.FARB_UMSCHALTUNG.GELB_GRUEN ), ref Local_Rohdaten_Anwenderparameter, 	8 );
-			Short2Siobytes( (short)GetFarbumschaltung( FarbwechselDoc.FARB_UMSCHALTUNG.GRUEN_GELB ), ref Local_Rohdaten_Anwenderparameter, 	9 );
-			Short2Siobytes( (short)GetFarbumschaltung( FarbwechselDoc.FARB_UMSCHALTUNG.GELB_ROT ), ref Local_Rohdaten_Anwenderparameter, 	11 );
+			Short2Siobytes( (short)GetFarbumschaltung( FarbwechselDoc.FARB_UMSCHALTUNG.ROT_GELB ), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Gelb_Rot_Umschaltung );
+			Short2Siobytes( (short)GetFarbumschaltung( FarbwechselDoc.FARB_UMSCHALTUNG.GELB_GRUEN ), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Gruen_Gelb_Umschaltung );
+			Short2Siobytes( (short)GetFarbumschaltung( FarbwechselDoc.FARB_UMSCHALTUNG.GRUEN_GELB ), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Gruen_Gelb_Umschaltung + 1 );
+			Short2Siobytes( (short)GetFarbumschaltung( FarbwechselDoc.FARB_UMSCHALTUNG.GELB_ROT ), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Gelb_Rot_Umschaltung + 1 );
 
-			Short2Siobytes( (short)Hintergrundbeleuchtung, ref Local_Rohdaten_Anwenderparameter, 	12 );
+			Short2Siobytes( (short)Hintergrundbeleuchtung, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Hintergrundfarbe );
 
-			Short2Siobytes( (short)Password, ref Local_Rohdaten_Anwenderparameter, 	25 );
-			Short2Siobytes( (short)DisplayTime, ref Local_Rohdaten_Anwenderparameter, 	26 );
+			Short2Siobytes( (short)Password, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Password );
+			Short2Siobytes( (short)DisplayTime, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.DisplayTime );
 
-			Short2Siobytes( (short)LCD_Kontrast, ref Local_Rohdaten_Anwenderparameter, 	35 );
-			Short2Siobytes( (short)(Limit?1:0), ref Local_Rohdaten_Anwenderparameter, 	36 );
-			Short2Siobytes( (short)LCD_Hysterese, ref Local_Rohdaten_Anwenderparameter, 	37 );
-			Short2Siobytes( (short)LCD_Delay, ref Local_Rohdaten_Anwenderparameter, 	38 );
-			Short2Siobytes( (short)(DisplayMode?1:0), ref Local_Rohdaten_Anwenderparameter, 	39 );
-			Short2Siobytes( (short)Channel2_Show, ref Local_Rohdaten_Anwenderparameter, 	40 );
-			Short2Siobytes( (short)channelDisplay, ref Local_Rohdaten_Anwenderparameter, 	59 );
+			Short2Siobytes( (short)LCD_Kontrast, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Kontrast );
+			Short2Siobytes( (short)(Limit?1:0), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Limit );
+			Short2Siobytes( (short)LCD_Hysterese, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.LCD_Hysterese );
+			Short2Siobytes( (short)LCD_Delay, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.LCD_Delay );
+			Short2Siobytes( (short)(DisplayMode?1:0), ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.DisplayMode );
+			Short2Siobytes( (short)Channel2_Show, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Channel2Show );
+			Short2Siobytes( (short)channelDisplay, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.ChannelDisplay );
 
-			String2SioBytes( Beschreibung, ref Local_Rohdaten_Anwenderparameter, 	41, 10 );
-			Short2Siobytes( (short)FreierMessbereichAnfang, ref Local_Rohdaten_Anwenderparameter, 	53 );
-			Short2Siobytes( (short)FreierMessbereichEnde, ref Local_Rohdaten_Anwenderparameter, 	54 );
-			Short2Siobytes( (short)FreierMessbereichNachkomma, ref Local_Rohdaten_Anwenderparameter, 	55 );
-			String2SioBytes( FreierMessbereichEinheit, ref Local_Rohdaten_Anwenderparameter, 	56, 3 );
-			Short2Siobytes( (short)KontaktZuordnung, ref Local_Rohdaten_Anwenderparameter, 	60 );
+			String2SioBytes( Beschreibung, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.Beschreibung, 10 );
+			Short2Siobytes( (short)FreierMessbereichAnfang, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.FreierMessbereichAnfang );
+			Short2Siobytes( (short)FreierMessbereichEnde, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.FreierMessbereichEnde );
+			Short2Siobytes( (short)FreierMessbereichNachkomma, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.FreierMessbereichNachkomma );
+			String2SioBytes( FreierMessbereichEinheit, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.FreierMessbereichEinheit, 3 );
+			Short2Siobytes( (short)KontaktZuordnung, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.KontaktZuordnung );
 
 			if( FwVersion.IsEnableDichtekorrektur() ) {
-				Short2Siobytes( (short)DichteKorrekturAnfang, ref Local_Rohdaten_Anwenderparameter, 	61 );
-				Short2Siobytes( (short)DichteKorrekturEnde, ref Local_Rohdaten_Anwenderparameter, 	62 );
-				Short2Siobytes( (short)DichteKorrekturTyp, ref Local_Rohdaten_Anwenderparameter, 	63 );
-				Short2Siobytes( (short)ZuordnungAnalogausgang2, ref Local_Rohdaten_Anwenderparameter, 	64 );
+				Short2Siobytes( (short)DichteKorrekturAnfang, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.DichteKorrekturAnfang );
+				Short2Siobytes( (short)DichteKorrekturEnde, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.DichteKorrekturEnde );
+				Short2Siobytes( (short)DichteKorrekturTyp, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.DichteKorrekturTyp );
+				Short2Siobytes( (short)ZuordnungAnalogausgang2, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.ZuordnungAnalogausgang2 );
 			}
 
-			Short2Siobytes( (short)TabCount, ref Local_Rohdaten_Anwenderparameter, 	80 );
+			Short2Siobytes( (short)TabCount, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.TabCount );
 			for( int i = 0; i < MAX_TAB_COUNT; i++ ) {
 				int soll, ist;
 				GetTabEntry(i, out ist, out soll);
-				Short2Siobytes( (short)ist, ref Local_Rohdaten_Anwenderparameter, 	81 + i * 2 );
-				Short2Siobytes( (short)soll, ref Local_Rohdaten_Anwenderparameter, 	81 + i * 2 + 1 );
+				Short2Siobytes( (short)ist, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.TabEntry + i * 2 );
+				Short2Siobytes( (short)soll, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.TabEntry + i * 2 + 1 );
 			}
 
 			if( FwVersion.IsEnableMenuLanguage() ) {
-				Short2Siobytes( (short)MenuLanguage, ref Local_Rohdaten_Anwenderparameter, 	65 );
+				Short2Siobytes( (short)MenuLanguage, ref Local_Rohdaten_Anwenderparameter, 	(int)ANWENDER_PARAMETER_LIST.MenuLanguage );
 			}
 		}
 
 		public void GetFormularBetriebszaehler() {
-			uLong2Siobytes( Betriebsstunden, ref Local_Rohdaten_Betriebszaehler, 0 );
-			uLong2Siobytes( GetRelaisCounter(0), ref Local_Rohdaten_Betriebszaehler, 2);
-			uLong2Siobytes( GetRelaisCounter(1), ref Local_Rohdaten_Betriebszaehler, 4 );
+			uLong2Siobytes( Betriebsstunden, ref Local_Rohdaten_Betriebszaehler, (int)BETRIEBSZAEHLER_LIST.BetriebsStunden );
+			uLong2Siobytes( GetRelaisCounter(0), ref Local_Rohdaten_Betriebszaehler, (int)BETRIEBSZAEHLER_LIST.RelaisCounter);
+			uLong2Siobytes( GetRelaisCounter(1), ref Local_Rohdaten_Betriebszaehler, (int)BETRIEBSZAEHLER_LIST.RelaisCounter + 2 );
 		}
 
 		public void	RohdatenWerksabgleich2SioString( ref byte[] tx_bytes ) {
@@ -1598,9 +1600,9 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			double teiler = Utils.Nachkomma2Teiler(nachkomma );
 			double val_temp;
 
-			val_temp = (normWert - 0);
+			val_temp = (normWert - NORM_MIN);
 			val_temp *= (scale_max - scale_min);
-			val_temp /= (NORM_MAX-0);
+			val_temp /= (NORM_MAX - NORM_MIN);
 			if( option != NORM2ANZ_OPTION_LIST.OFFSET )
 			{
 				val_temp += scale_min;
@@ -1697,10 +1699,10 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 
 		
 		public double Norm2TabSollwert( int value ) {
-			double temp = (value - 0); 
+			double temp = (value - NORM_MIN); 
 			double teiler = Utils.Nachkomma2Teiler( FreierMessbereichNachkomma );
 			temp *= FreierMessbereichEnde - FreierMessbereichAnfang;
-			temp /= NORM_MAX - 0;
+			temp /= NORM_MAX - NORM_MIN;
 			temp += FreierMessbereichAnfang;
 			temp /= teiler;
 			return temp;
@@ -1714,7 +1716,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			} else
 			{
 				int nachkomma;
-				return Norm2Anzeige(kanal, (int)0, out nachkomma);
+				return Norm2Anzeige(kanal, (int)NORM_MIN, out nachkomma);
 			}
 		}
 
@@ -1725,7 +1727,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			} else
 			{
 				int nachkomma;
-				return Norm2Anzeige(kanal, (int)10000, out nachkomma);
+				return Norm2Anzeige(kanal, (int)NORM_MAX, out nachkomma);
 			}
 		}
 
@@ -2005,7 +2007,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		private double CalcNorm2Anz(NORM2ANZ_OPTION_LIST option, double normWert, double scale_min, double scale_max)
 		{
 			double erg = 0;
-			erg = (normWert - 0);
+			erg = (normWert - NORM_MIN);
 			erg *= (scale_max - scale_min);
 			erg /= NORM_MAX;
 			if( option != NORM2ANZ_OPTION_LIST.OFFSET )
@@ -2024,7 +2026,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			}
 			erg =  anzWert * NORM_MAX;
 			erg /= (scale_max - scale_min);
-			erg += 0;
+			erg += NORM_MIN;
 			return erg;
 		}
 
@@ -2080,7 +2082,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			{
 				int normwert;
 				for( int i = 0; i < TabCount; i++ ) {
-					normwert = 10000 * i;
+					normwert = (int)NORM_MAX * i;
 					normwert += (TabCount - 1) / 2 ; // Rundung der Division
 					normwert = normwert / Math.Max( TabCount - 1, 1 );
 					SetTabEntry( i, normwert, normwert );
@@ -2089,9 +2091,9 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		}
 
 		public void InitFunktion( int fkt ) {
-			if( fkt == (int)SCHALTFUNKTION_LIST.Öffner )		{ InitLinear(); }
-			if( fkt == (int)SCHALTFUNKTION_LIST.Schliesser )	{ InitRadizierung(); }
-			if( fkt == 2)										{ InitTabelle( TabCount ); }
+			if( fkt == (int)FarbwechselFunktion.Linear )		{ InitLinear(); }
+			if( fkt == (int)FarbwechselFunktion.Radizierung )	{ InitRadizierung(); }
+			if( fkt == (int)FarbwechselFunktion.Tabelle )		{ InitTabelle( TabCount ); }
 		}
 
 
@@ -2349,10 +2351,10 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 
 		public double GetSchaltpunktEingabeMin( int kanal ) {
 			int norm;
-			double min = Norm2Anzeige( kanal, 0, out norm );
+			double min = Norm2Anzeige( kanal, (int)NORM_MIN, out norm );
 			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out norm );
 			min = min - ((max - min) / 2);
-			if( kanal == 0 && GetFunktion( kanal ) != 0 ) {
+			if( kanal == 0 && GetFunktion( kanal ) != (int)FarbwechselFunktion.Linear ) {
 				norm = FreierMessbereichNachkomma;
 			}
 			min = Utils.RoundDouble(min, norm );
@@ -2361,10 +2363,10 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 
 		public double GetSchaltpunktEingabeMax( int kanal ) {
 			int norm;
-			double min = Norm2Anzeige( kanal, 0, out norm );
+			double min = Norm2Anzeige( kanal, (int)NORM_MIN, out norm );
 			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out norm );
 			max = max + ((max - min) / 2);
-			if( kanal == 0 && GetFunktion( kanal ) != 0 ) {
+			if( kanal == 0 && GetFunktion( kanal ) != (int)FarbwechselFunktion.Linear ) {
 				norm = FreierMessbereichNachkomma;
 			}
 			max = Utils.RoundDouble(max, norm );
@@ -2373,10 +2375,10 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 
 		public double GetOffsetkorrekturEingabe( int kanal ) {
 			int norm;
-			double min = Norm2Anzeige( kanal, 0, out norm );
+			double min = Norm2Anzeige( kanal, (int)NORM_MIN, out norm );
 			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out norm );
 			double erg =  Math.Abs((max - min) / 3) ;
-			if( kanal == 0 && GetFunktion( kanal ) != 0 ) {
+			if( kanal == 0 && GetFunktion( kanal ) != (int)FarbwechselFunktion.Linear ) {
 				norm = FreierMessbereichNachkomma;
 			}
 			erg = Utils.RoundDouble(erg, norm );
@@ -2385,10 +2387,10 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 
 		public double GetNullpunktEingabe( int kanal ) {
 			int norm;
-			double min = Norm2Anzeige( kanal, 0, out norm );
+			double min = Norm2Anzeige( kanal, (int)NORM_MIN, out norm );
 			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out norm );
 			double erg =  Math.Abs((max - min) / 3) ;
-			if( kanal == 0 && GetFunktion( kanal ) != 0 ) {
+			if( kanal == 0 && GetFunktion( kanal ) != (int)FarbwechselFunktion.Linear ) {
 				norm = FreierMessbereichNachkomma;
 			}
 			erg = Utils.RoundDouble(erg, norm );
@@ -2491,7 +2493,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 				SetSchaltpunktDelay(i, 0);
 				SetSchaltfunktion(i, SCHALTFUNKTION_LIST.Schliesser);
 				SetUserMessbereichAnfang(i, 0);
-				SetUserMessbereichEnde(i, 10000);
+				SetUserMessbereichEnde(i, (int)NORM_MAX);
 				SetUserEinheit(i, GetGrundEinheit(i));
 				SetOffsetkorrektur(i, 0);
 				SetSpannekorrektur(i, 0);
@@ -2587,10 +2589,10 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 					SetUserEinheit(1, GetGrundEinheit(1));
 					SetUserMessbereichAnfang(0, 0);
 					SetUserMessbereichAnfang(1, 0);
-					SetUserMessbereichEnde(0, 10000);
-					SetUserMessbereichEnde(1, 10000);
-					SetFunktion(0, 0); 
-					SetFunktion(1, 0); 
+					SetUserMessbereichEnde(0, (int)NORM_MAX);
+					SetUserMessbereichEnde(1, (int)NORM_MAX);
+					SetFunktion(0, (int)FarbwechselFunktion.Linear); 
+					SetFunktion(1, (int)FarbwechselFunktion.Linear); 
 					SetDefaultDAGrenzen();
 					break;
 			}
