@@ -1015,10 +1015,10 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		}
 		public ZUORDNUNG_AUSGANG2_LIST ZuordnungAnalogausgang2 { 
 			get { 
-				return (ZUORDNUNG_AUSGANG2_LIST)localZuordnungAnalogabgleich2; 
+				return (ZUORDNUNG_AUSGANG2_LIST)localZuordnungAnalogausgang2; 
 			} 
 			set { 
-				localZuordnungAnalogabgleich2 = (int)value; 
+				localZuordnungAnalogausgang2 = (int)value; 
 			} 
 		}
 		//--------------------------
@@ -1072,7 +1072,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		int LocalDichteKorrekturAnfang;
 		int LocalDichteKorrekturEnde;
 		int LocalDichteKorrekurTyp;
-		int localZuordnungAnalogabgleich2;
+		int localZuordnungAnalogausgang2;
 		FEUCHTE_SENSOR_LIST LocalFeuchtesensor;
 
 		#region Tabellen
@@ -1174,7 +1174,6 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		}
 
 
-		//	 DESIGN CONTRACT
 		private bool CheckInputTyp( int typ ) {
 			if( typ < (int)GERÄTE_TYP_LIST.DE44 ) { return false; }
 			if( typ >= (int)GERÄTE_TYP_LIST.LAST_ENTRY ) { return false; }
@@ -2350,50 +2349,50 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		}
 
 		public double GetSchaltpunktEingabeMin( int kanal ) {
-			int norm;
-			double min = Norm2Anzeige( kanal, (int)NORM_MIN, out norm );
-			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out norm );
+			int nachkomma;
+			double min = Norm2Anzeige( kanal, (int)NORM_MIN, out nachkomma );
+			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out nachkomma );
 			min = min - ((max - min) / 2);
 			if( kanal == 0 && GetFunktion( kanal ) != (int)FarbwechselFunktion.Linear ) {
-				norm = FreierMessbereichNachkomma;
+				nachkomma = FreierMessbereichNachkomma;
 			}
-			min = Utils.RoundDouble(min, norm );
+			min = Utils.RoundDouble(min, nachkomma );
 			return min;
 		}
 
 		public double GetSchaltpunktEingabeMax( int kanal ) {
-			int norm;
-			double min = Norm2Anzeige( kanal, (int)NORM_MIN, out norm );
-			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out norm );
+			int nachkomma;
+			double min = Norm2Anzeige( kanal, (int)NORM_MIN, out nachkomma );
+			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out nachkomma );
 			max = max + ((max - min) / 2);
 			if( kanal == 0 && GetFunktion( kanal ) != (int)FarbwechselFunktion.Linear ) {
-				norm = FreierMessbereichNachkomma;
+				nachkomma = FreierMessbereichNachkomma;
 			}
-			max = Utils.RoundDouble(max, norm );
+			max = Utils.RoundDouble(max, nachkomma );
 			return max;
 		}
 
 		public double GetOffsetkorrekturEingabe( int kanal ) {
-			int norm;
-			double min = Norm2Anzeige( kanal, (int)NORM_MIN, out norm );
-			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out norm );
+			int nachkomma;
+			double min = Norm2Anzeige( kanal, (int)NORM_MIN, out nachkomma );
+			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out nachkomma );
 			double erg =  Math.Abs((max - min) / 3) ;
 			if( kanal == 0 && GetFunktion( kanal ) != (int)FarbwechselFunktion.Linear ) {
-				norm = FreierMessbereichNachkomma;
+				nachkomma = FreierMessbereichNachkomma;
 			}
-			erg = Utils.RoundDouble(erg, norm );
+			erg = Utils.RoundDouble(erg, nachkomma );
 			return erg;
 		}
 
 		public double GetNullpunktEingabe( int kanal ) {
-			int norm;
-			double min = Norm2Anzeige( kanal, (int)NORM_MIN, out norm );
-			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out norm );
+			int nachkomma;
+			double min = Norm2Anzeige( kanal, (int)NORM_MIN, out nachkomma );
+			double max = Norm2Anzeige( kanal, (int)NORM_MAX, out nachkomma );
 			double erg =  Math.Abs((max - min) / 3) ;
 			if( kanal == 0 && GetFunktion( kanal ) != (int)FarbwechselFunktion.Linear ) {
-				norm = FreierMessbereichNachkomma;
+				nachkomma = FreierMessbereichNachkomma;
 			}
-			erg = Utils.RoundDouble(erg, norm );
+			erg = Utils.RoundDouble(erg, nachkomma );
 			return erg;
 
 		}
