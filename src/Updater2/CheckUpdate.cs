@@ -37,7 +37,6 @@ namespace Pelnenix.Updater
 
         private static bool ReadFileFromInternet(string url, out string read_text)
         {
-            bool result = true;
             try
             {
                 Random RandomNrGen = new Random();
@@ -45,16 +44,13 @@ namespace Pelnenix.Updater
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
                 req.CookieContainer = cookie;
                 WebResponse response = req.GetResponse();
-                string str = new StreamReader(response.GetResponseStream(), Encoding.Default).ReadToEnd();
-                read_text = str;
-                result = true;
-                return (result);
+                read_text = new StreamReader(response.GetResponseStream(), Encoding.Default).ReadToEnd();
+                return (true);
             }
             catch
             {
                 read_text = "";
-                result = false;
-                return (result);
+                return (false);
             }
         }
 

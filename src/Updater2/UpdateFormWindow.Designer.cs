@@ -131,7 +131,7 @@ namespace Pelnenix.Updater
             this.Name = "FormMainForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Programmupdate";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.FormMainForm_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -42,7 +42,7 @@ namespace Pelnenix.Updater
             Invalidate();
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void FormMainForm_Load(object sender, EventArgs e)
         {
             if (MyProgrammOptions.Error)
             {
@@ -195,8 +195,8 @@ namespace Pelnenix.Updater
 
         private void buttonInstall_Click(object sender, EventArgs e)
         {
-            string src_path = AppUpdateInfo.DownloadURL.TrimEnd((char[])null);
-            string src_filename = AppUpdateInfo.ApplicationName.TrimEnd((char[])null);
+            string src_path = AppUpdateInfo.DownloadURL.TrimEnd();
+            string src_filename = AppUpdateInfo.ApplicationName.TrimEnd();
             string dest_updatepath = GetDownloadPath();
             string dest_filename = dest_updatepath + "\\" + GetUpdateInstaller();
 
@@ -232,7 +232,7 @@ namespace Pelnenix.Updater
 
         private string GetUpdateInstaller()
         {
-            string result = AppUpdateInfo.ApplicationName.TrimEnd((char[])null);
+            string result = AppUpdateInfo.ApplicationName.TrimEnd();
             return (result);
         }
     }
