@@ -26,8 +26,7 @@ namespace Pelnenix.TransPara.Localisation
 			}
 			catch(MissingManifestResourceException e)
 			{
-				string t = e.Message;
-				System.Console.WriteLine(t);
+				System.Console.WriteLine(e.Message);
 			}
 		}
 

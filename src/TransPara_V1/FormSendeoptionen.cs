@@ -117,7 +117,7 @@ namespace Pelnenix.TransPara
             InitializeComponent();
         }
 
-        private void FormFormSendeoptionen_Load(object sender, EventArgs e)
+        private void FormSendeoptionen_Load(object sender, EventArgs e)
         {
 
         }

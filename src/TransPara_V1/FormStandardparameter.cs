@@ -116,10 +116,10 @@ namespace Pelnenix.TransPara
 
         #endregion
 
-        public FormStandardparameter(bool dataVaild)
+        public FormStandardparameter(bool dataValid)
         {
             InitializeComponent();
-            this.buttonDefaultUserParameter.Enabled = dataVaild;
+            this.buttonDefaultUserParameter.Enabled = dataValid;
         }
 
         private void FormStandardparameter_Load(object sender, EventArgs e)
