@@ -43,8 +43,11 @@ namespace Pelnenix.Updater
                 url = url + "?random=" + RandomNrGen.Next().ToString();
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
                 req.CookieContainer = cookie;
-                WebResponse response = req.GetResponse();
-                read_text = new StreamReader(response.GetResponseStream(), Encoding.Default).ReadToEnd();
+                using (WebResponse response = req.GetResponse())
+                using (StreamReader sr = new StreamReader(response.GetResponseStream(), Encoding.Default))
+                {
+                    read_text = sr.ReadToEnd();
+                }
                 return (true);
             }
             catch
@@ -56,7 +59,7 @@ namespace Pelnenix.Updater
 
         public static bool AnalyseUpdateInfoFile(string update_info_content, out UpdateInfoTyp updateInfo)
         {
-            string[] rows = update_info_content.Split('\n');
+            string[] rows = update_info_content.Split('\r', '\n');
             updateInfo.ApplicationName = "";
             updateInfo.UpdateVersion = new Version("0.0.0.0");
             updateInfo.DownloadURL = "";

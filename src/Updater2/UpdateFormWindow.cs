@@ -48,6 +48,7 @@ namespace Pelnenix.Updater
             {
                 MessageBox.Show("Invalid Program option: " + MyProgrammOptions.CommandLine);
                 Close();
+                return;
             }
             UpdateSprache(MyProgrammOptions.Language, "en");
 
@@ -182,6 +183,7 @@ namespace Pelnenix.Updater
                             result = false;
                         }
                     }
+                    MyWebClient.Dispose();
                     result = result && (DownloadErrorFlag == false);
                 }
             }
@@ -212,7 +214,11 @@ namespace Pelnenix.Updater
             {
                 textBoxMessage.Text = Localisation.GetString("UpdateMessageStart");
                 textBoxMessage.Update();
-                StartUpdate(dest_filename);
+                if (StartUpdate(dest_filename) == false)
+                {
+                    textBoxMessage.Text = Localisation.GetString("MsgURLUpdate");
+                }
+                return;
             }
             textBoxMessage.Text = Localisation.GetString("UpdateMessageStart");
             textBoxMessage.Update();

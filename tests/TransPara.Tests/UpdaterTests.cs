@@ -27,9 +27,10 @@ namespace Pelnenix.TransPara.Tests
                 File.WriteAllText(file, UpdateInfo);
                 CheckUpdate.UpdateInfoTyp info;
                 Assert.True(CheckUpdate.CheckApplication(file, new Version("1.0.0.0"), out info));
-                Assert.Equal("Setup.exe", info.ApplicationName.TrimEnd(null));
+                Assert.Equal("Setup.exe", info.ApplicationName);
                 Assert.Equal(new Version(2, 1, 0, 0), info.UpdateVersion);
-                Assert.Equal("http://127.0.0.1/dl", info.DownloadURL.TrimEnd(null));
+                Assert.Equal("http://127.0.0.1/dl", info.DownloadURL);
+                Assert.Equal("http://127.0.0.1/", info.RedirectURL);
 
                 Assert.False(CheckUpdate.CheckApplication(file, new Version("2.1.0.0")));
             }
@@ -50,14 +51,22 @@ namespace Pelnenix.TransPara.Tests
                 server.Start();
                 Task serve = Task.Run(() =>
                 {
-                    HttpListenerContext context = server.GetContext();
-                    byte[] body = Encoding.ASCII.GetBytes(context.Request.Url.AbsolutePath == "/update.txt" ? UpdateInfo : "");
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
+                    for (int i = 0; i < 3; i++)
+                    {
+                        HttpListenerContext context = server.GetContext();
+                        byte[] body = Encoding.ASCII.GetBytes(context.Request.Url.AbsolutePath == "/update.txt" ? UpdateInfo : "");
+                        context.Response.ContentLength64 = body.Length;
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
                 });
-                CheckUpdate.UpdateInfoTyp info;
-                Assert.True(CheckUpdate.CheckApplication("http://127.0.0.1:" + port + "/update.txt", new Version("2.0.9.9"), out info));
-                Assert.Equal(new Version(2, 1, 0, 0), info.UpdateVersion);
+                // each check releases its connection, so the next ones get one
+                for (int i = 0; i < 3; i++)
+                {
+                    CheckUpdate.UpdateInfoTyp info;
+                    Assert.True(CheckUpdate.CheckApplication("http://127.0.0.1:" + port + "/update.txt", new Version("2.0.9.9"), out info));
+                    Assert.Equal(new Version(2, 1, 0, 0), info.UpdateVersion);
+                }
                 await serve;
             }
             Assert.False(CheckUpdate.CheckApplication("http://127.0.0.1:" + port + "/update.txt", new Version("1.0.0.0")));
@@ -170,7 +179,11 @@ namespace Pelnenix.TransPara.Tests
                     Assert.Equal(Localisation.Localisation.GetString("MsgURLUpdate"), Install(form));
                     form.Close();
 
-                    Assert.Null(Install(Updater(Path.Combine(ordner, "update.txt"))));
+                    // the installer has started and the window has closed: no check runs after it
+                    form = Updater(Path.Combine(ordner, "update.txt"));
+                    Control message = form.Controls["textBoxMessage"];
+                    Assert.Null(Install(form));
+                    Assert.Equal(Localisation.Localisation.GetString("UpdateMessageStart"), message.Text);
                     Assert.Equal(File.ReadAllBytes(Installer), File.ReadAllBytes(Path.Combine(ordner, "cfg") + "\\Download\\Setup.exe"));
                 }
                 finally
@@ -221,6 +234,37 @@ namespace Pelnenix.TransPara.Tests
                 {
                     Directory.Delete(ordner, true);
                 }
+            });
+        }
+
+        [Fact]
+        public void AnInvalidOptionIsShownAndTheWindowCloses()
+        {
+            AlsProgramm(() =>
+            {
+                FormMainForm form = new FormMainForm();
+                typeof(FormMainForm).GetField("MyProgrammOptions", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form,
+                    new CommandLineParser(new[] { "Updater2.exe", "-lan", "en", "-foo", "1" }));
+                int gezeigt = 0;
+                System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 300 };
+                ok.Tick += (s, e) =>
+                {
+                    foreach (Form meldung in Application.OpenForms)
+                    {
+                        if (meldung != form) { gezeigt++; meldung.Close(); break; }
+                    }
+                };
+                // an exception in Load goes to Application.ThreadException
+                Exception fehler = null;
+                ThreadExceptionEventHandler merken = (s, e) => fehler = e.Exception;
+                Application.ThreadException += merken;
+                ok.Start();
+                form.Show();
+                ok.Stop();
+                Application.ThreadException -= merken;
+                Assert.Equal(1, gezeigt);
+                Assert.True(form.IsDisposed);
+                Assert.Null(fehler);
             });
         }
 
