@@ -46,7 +46,7 @@ namespace Pelnenix.TransPara.Sio {
         }
 
         private void CalcLenBytes(int data_count , out byte len1 , out byte len2) {
-            len1 = (byte)(0x80 | ((data_count / 0x80) & 0x7f));
+            len1 = (byte)(0x80 | (((data_count + 3) / 0x80) & 0x7f));
             len2 = (byte)(0x80 | ((data_count + 3) & 0x7f));
         }
 

@@ -90,7 +90,7 @@ namespace Pelnenix.TransPara.DeviceStandIn
         {
             byte[] tx = new byte[data.Length + 6];
             tx[0] = STX;
-            tx[1] = (byte)(0x80 | ((data.Length / 0x80) & 0x7f));
+            tx[1] = (byte)(0x80 | (((data.Length + 3) / 0x80) & 0x7f));
             tx[2] = (byte)(0x80 | ((data.Length + 3) & 0x7f));
             tx[3] = cmd;
             data.CopyTo(tx, 4);

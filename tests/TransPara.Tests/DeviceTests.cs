@@ -76,6 +76,12 @@ namespace Pelnenix.TransPara.Tests
                 Assert.Equal(0x30, rx[3]);
                 Assert.Equal("FW2.24 00", Encoding.ASCII.GetString(rx, 4, 9));
 
+                // 126 data bytes: with cmd and checksum the frame's count passes 128
+                byte[] tx = Encoding.ASCII.GetBytes("00" + new string('7', 124));
+                Assert.True(sio.SioTransfer(SioFarbwechsel.SIO_CMD_LIST.SIO_CMD_SET_BETRIEBSTZAEHER, tx.Length, tx, out rx));
+                Assert.True(sio.SioTransfer(SioFarbwechsel.SIO_CMD_LIST.SIO_CMD_GET_BETRIEBSZAEHLER, 0, Leer, out rx));
+                Assert.Equal(new string('7', 24), Encoding.ASCII.GetString(rx, 4, 24));
+
                 Stopwatch dauer = Stopwatch.StartNew();
                 Assert.False(sio.SioTransfer(SioFarbwechsel.SIO_CMD_LIST.SIO_CMD_GET_MESSWERT, 0, Leer, out rx));
                 Assert.True(dauer.ElapsedMilliseconds > 5 * 1000);
