@@ -235,7 +235,7 @@ namespace Pelnenix.TransPara.TransParaDoc {
 		public byte[]	Rohdaten_Betriebszaehler		{ get { return Local_Rohdaten_Betriebszaehler; }	set { Local_Rohdaten_Betriebszaehler = value; } }
 
 		public string		G_Kennung 		{ get { return Local_G_Kennung; }		set { if( value.Length > 9  ){ value.Substring(0, 9); } Local_G_Kennung = value; } }
-		public string		Seriennummer	{ get { return Local_Seriennummer; }	set { if( value.Length > 13 ){ value.Substring(0, 13); } Local_Seriennummer = value; } }
+		public string		Seriennummer	{ get { return Local_Seriennummer; }	set { if( value.Length > 13 ){ value = value.Substring(0, 13); } Local_Seriennummer = value; } }
 		private string		Local_G_Kennung;
 		private string		Local_Seriennummer;
 		private void SetupDeviceKennung( int typ ) {
@@ -332,7 +332,7 @@ namespace Pelnenix.TransPara.TransParaDoc {
 		public void	SetGrundEinheit( int kanal, EINHEITEN_LIST value ) {
 			if( kanal < 2) {
 				if( (int)value < 0 ) { value = EINHEITEN_LIST.OhneEinheit; }
-				if( (int)value > (int)EINHEITEN_LIST.LAST_ENTRY ) { value = EINHEITEN_LIST.T_M3; }
+				if( (int)value >= (int)EINHEITEN_LIST.LAST_ENTRY ) { value = EINHEITEN_LIST.T_M3; }
 				Local_GrundEinheit[kanal] = value;
 			}
 		}
@@ -608,7 +608,7 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 		public void SetUserEinheit( int kanal, EINHEITEN_LIST value ) {
 			if( kanal < 2) {
 				if( (int)value < 0 ) { value = EINHEITEN_LIST.OhneEinheit; }
-				if( (int)value > (int)EINHEITEN_LIST.LAST_ENTRY ) { value = EINHEITEN_LIST.T_M3; }
+				if( (int)value >= (int)EINHEITEN_LIST.LAST_ENTRY ) { value = EINHEITEN_LIST.T_M3; }
 				Local_U_Einheit[kanal] = value;
 			}
 		}
@@ -1801,8 +1801,8 @@ public			bool			KontakteEnable	{ get { return Local_KontakteEnable; } set { Loca
 			temp1 *= teiler;
 			temp2 *= teiler;
 
-			mb_min = (short)(temp1);
-			mb_max = (short)(temp2);
+			mb_min = (int)(temp1);
+			mb_max = (int)(temp2);
 			nachkomma = nachkomma_;
 		}
 		//-------------MessDok------

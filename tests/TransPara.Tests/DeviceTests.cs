@@ -149,7 +149,7 @@ namespace Pelnenix.TransPara.Tests
                 Assert.Equal(678ul, gelesen.GetRelaisCounter(1));
 
                 // decoded and encoded again, the blocks are the ones sent (the empty serial number
-                // of the factory block comes back as 13 padding chars and a '\0', so that block can be sent again)
+                // of the factory block comes back as 13 padding chars, so that block can be sent again)
                 gelesen.GetFormularData(SioFarbwechsel.SIO_RANGE_LIST.WERKSPARAMETER);
                 gelesen.GetFormularData(SioFarbwechsel.SIO_RANGE_LIST.ANWENDERPARAMETER);
                 gelesen.GetFormularData(SioFarbwechsel.SIO_RANGE_LIST.BETRIEBSZAEHLER);

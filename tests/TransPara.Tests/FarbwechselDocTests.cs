@@ -74,6 +74,7 @@ namespace Pelnenix.TransPara.Tests
                 doc.Beschreibung = "Kessel 3";
                 doc.MenuLanguage = 2;
                 doc.FeuchteSensor = Doc.FEUCHTE_SENSOR_LIST.E_E_EE07;
+                doc.Seriennummer = "1234567890123456";     // longer than its 13 chars
                 Assert.True(doc.Save(file, 1004));
 
                 Doc loaded = new Doc();
@@ -84,6 +85,7 @@ namespace Pelnenix.TransPara.Tests
                 Assert.Equal(doc.DeviceInfo, loaded.DeviceInfo);
                 Assert.Equal(2, loaded.MenuLanguage);
                 Assert.Equal(Doc.FEUCHTE_SENSOR_LIST.E_E_EE07, loaded.FeuchteSensor);
+                Assert.Equal("1234567890123", loaded.Seriennummer);
 
                 // a file newer than the program knows is refused
                 Assert.False(new Doc().Load(file, 1003));
@@ -155,6 +157,17 @@ namespace Pelnenix.TransPara.Tests
             // different kinds of unit are not converted
             doc.SetUserEinheit(1, Doc.EINHEITEN_LIST.bar);
             Assert.Equal("100.0", doc.Norm2Anzeige(1, 10000));
+
+            // a range far past 16 bits in the user unit: 0.0 ... 100.0 bar in Pa
+            doc.SetGrundEinheit(1, Doc.EINHEITEN_LIST.bar);
+            doc.SetUserEinheit(1, Doc.EINHEITEN_LIST.Pa);
+            Assert.Equal("10000000", doc.Norm2Anzeige(1, 10000));
+
+            // the end marker is no unit: it is taken as the last one
+            doc.SetGrundEinheit(1, Doc.EINHEITEN_LIST.LAST_ENTRY);
+            doc.SetUserEinheit(1, Doc.EINHEITEN_LIST.LAST_ENTRY);
+            Assert.Equal(Doc.EINHEITEN_LIST.T_M3, doc.GetGrundEinheit(1));
+            Assert.Equal("t/m3", doc.GetEinheitString(1));
         }
 
         [Fact]
