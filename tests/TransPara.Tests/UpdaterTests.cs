@@ -81,12 +81,19 @@ namespace Pelnenix.TransPara.Tests
             return port;
         }
 
-        // Updater2's main window with these options, shown: its Load checks the update-info file.
-        private static FormMainForm Updater(string updateInfo)
+        // Updater2's main window as started with this command line, not yet shown.
+        private static FormMainForm MitOptionen(params string[] commandLine)
         {
             FormMainForm form = new FormMainForm();
             typeof(FormMainForm).GetField("MyProgrammOptions", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form,
-                new CommandLineParser(new[] { "Updater2.exe", "-lan", "en", "-url", updateInfo, "-app", "NoSuchApp", "-old_version", "1.0.0.0" }));
+                new CommandLineParser(commandLine));
+            return form;
+        }
+
+        // Updater2's main window with these options, shown: its Load checks the update-info file.
+        private static FormMainForm Updater(string updateInfo)
+        {
+            FormMainForm form = MitOptionen("Updater2.exe", "-lan", "en", "-url", updateInfo, "-app", "NoSuchApp", "-old_version", "1.0.0.0");
             form.Show();
             Assert.True(form.Controls["buttonInstall"].Enabled);
             return form;
@@ -242,9 +249,7 @@ namespace Pelnenix.TransPara.Tests
         {
             AlsProgramm(() =>
             {
-                FormMainForm form = new FormMainForm();
-                typeof(FormMainForm).GetField("MyProgrammOptions", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form,
-                    new CommandLineParser(new[] { "Updater2.exe", "-lan", "en", "-foo", "1" }));
+                FormMainForm form = MitOptionen("Updater2.exe", "-lan", "en", "-foo", "1");
                 int gezeigt = 0;
                 System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 300 };
                 ok.Tick += (s, e) =>
